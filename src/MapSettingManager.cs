@@ -1,0 +1,37 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Carries play settings across scenes; it starts in Develop until Reset is called.
+/// </summary>
+public class MapSettingManager : XSingletonMonoObject<MapSettingManager>
+{
+    public enum PlaySource
+    {
+        NewGame,
+        LoadGame,
+        Develop,
+    }
+
+    public PlaySource playSource;
+    public string mapFileName;
+
+    public int humanPlayerColorIndex;
+
+    public Dictionary<int, int> nationIdentifierDictionary;
+
+    protected override void OnAwake()
+    {
+        base.OnAwake();
+        nationIdentifierDictionary = new Dictionary<int, int>();
+        playSource = PlaySource.Develop;
+    }
+
+    public void Reset(PlaySource playSource)
+    {
+        this.playSource = playSource;
+
+        // Keeps the same dictionary instance, so holders of a reference see it cleared.
+        nationIdentifierDictionary.Clear();
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class XUILogManager : XSingleton<XUILogManager>
+{
+    public void Log(string msg)
+    {
+    }
+}
