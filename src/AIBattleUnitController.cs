@@ -322,6 +322,43 @@ public partial class AIBattleUnitController : XMonoObject, IBattleUnitController
 		return path.GetPathList<TileController>();
 	}
 
+	/// <summary>
+	/// 대상 타일로 이동. The path search reports to FindPathFinished or FindPathFailed, and this ends
+	/// once it has; IBattleUnitController_MoveFinished then runs once, after the walk, or at once
+	/// when target is the unit's own tile or no path exists. Other units block the path.
+	/// </summary>
+	public IEnumerator MoveToTargetCoroutine(TileController target) {
+		if(target == battleUnitController.TileController()) {
+			IBattleUnitController_MoveFinished(battleUnitController);
+			yield break;
+		}
+
+		waitingEvent = true;
+		XSingleton<BattleUnitPathFinder>.Instance.FindPath(this,battleUnitController,target,false,false);
+		while(waitingEvent) {
+			yield return null;
+		}
+	}
+
+	/// <summary>
+	/// 적 건물 리스트를 이동력순으로 소팅해 callback에 넘긴다.
+	/// The nation's EnemyBuildingList(includeEmptyBuildings), ordered by MobilityToReach from the
+	/// unit's tile, nearest first. The whole list is sorted in one frame.
+	/// </summary>
+	public IEnumerator EnemyBuildingsSortedByMobilityCoroutine(bool includeEmptyBuildings,bool ignoreSameNationBattleUnit,bool ignoreEnemyNationBattleUnit,System.Action<List<TileController>> callback) {
+		List<TileController> enemyBuildingList = battleUnitController.GetNationController().EnemyBuildingList(includeEmptyBuildings);
+
+		// XComparerInt never reports equality, so equal costs do not collide in the SortedList; of
+		// two buildings with equal cost, the later one in enemyBuildingList comes first.
+		SortedList<int,TileController> sortedList = new SortedList<int,TileController>(new XComparerInt());
+		foreach(TileController building in enemyBuildingList) {
+			sortedList.Add(MobilityToReach(building,ignoreSameNationBattleUnit,ignoreEnemyNationBattleUnit),building);
+		}
+
+		callback.Invoke(sortedList.ValuesToList());
+		yield break;
+	}
+
 	#region override
 
 	public override string ToString() {
@@ -434,16 +471,17 @@ public partial class AIBattleUnitController : XMonoObject, IBattleUnitController
 	#region IAStarPathFindProcessor
 
 	public void FindPathFinished(List<TileController> pathList) {
+		waitingEvent = false;
 		battleUnitController.RemoveEventListener();
 		battleUnitController.RegisterEventListener(this);
 		battleUnitController.Move (pathList);
 	}
 	
 	public void FindPathFailed() {
-		// MoveFinished runs at once and is also reserved for the next OnUpdate, so a failed path
-		// triggers the move-finished handling twice.
+		// With no path the unit stays where it is, and the move-finished handling runs once, at
+		// once.
+		waitingEvent = false;
 		IBattleUnitController_MoveFinished(battleUnitController);
-		reserveCallEventMoveFinished = true;
 	}
 	
 	public bool MovePossible(IXAStarNode nodeFrom, IXAStarNode nodeTo){
@@ -451,7 +489,7 @@ public partial class AIBattleUnitController : XMonoObject, IBattleUnitController
 		TileController tileTo = (TileController)nodeTo;
 
 		//canMove에서 유닛의 지형타입에 지형비용이 마이너스 값이면 이동을 불가 처리 시킨다.
-		if(battleUnitController.attribute.consumeMobility.GetValue(BattleFieldTile.BattleFieldTileType(tileTo)) < 0){
+		if(this.battleUnitController.attribute.consumeMobility.GetValue(BattleFieldTile.BattleFieldTileType(tileTo)) < 0){
 			return false;
 		}
 

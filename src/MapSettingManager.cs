@@ -13,6 +13,12 @@ public class MapSettingManager : XSingletonMonoObject<MapSettingManager>
         Develop,
     }
 
+    /// <summary>
+    /// ScenePlayManager compares a unit's owner with this: the value of NationController.Player.AI,
+    /// so the human's own idle unit can act and an AI unit only deselects.
+    /// </summary>
+    public const int HumanPlayerNum = 0;
+
     public PlaySource playSource;
     public string mapFileName;
 

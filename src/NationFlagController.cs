@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Assertions;
-using XPlan;
 
 /// <summary>
 /// A flag image drawn over a tile. It does not take input, so clicks go through to the tile below.
@@ -15,9 +14,9 @@ public class NationFlagController : XMonoObject
         base.OnAwake();
         image = this.gameObject.AddComponent<UnityEngine.UI.Image>();
         this.rectTransform = this.gameObject.GetComponent<RectTransform>();
-        rectTransform.anchorMin = XPlan.Utility.XVector2Helper.Create(0.5f, 0.5f);
-        rectTransform.anchorMax = XPlan.Utility.XVector2Helper.Create(0.5f, 0.5f);
-        rectTransform.pivot = XPlan.Utility.XVector2Helper.Create(0.5f, 0.5f);
+        rectTransform.anchorMin = XVector2Helper.Create(0.5f, 0.5f);
+        rectTransform.anchorMax = XVector2Helper.Create(0.5f, 0.5f);
+        rectTransform.pivot = XVector2Helper.Create(0.5f, 0.5f);
         // Centre anchors and pivot make anchoredPosition the centre of the image, which is one
         // tile in size.
         rectTransform.sizeDelta = MapController.TileSize();
@@ -29,7 +28,7 @@ public class NationFlagController : XMonoObject
     {
         this.tileController = tileController;
         this.flagSprite = flagSprite;
-        rectTransform.localScale = XPlan.Utility.XVector2Helper.Create(1, 1);
+        rectTransform.localScale = XVector2Helper.Create(1, 1);
         UpdateData();
     }
     void UpdateData()

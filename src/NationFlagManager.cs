@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Assertions;
-using XPlan;
-using XPlan.Utility;
 
 /// <summary>
 /// Keeps a pool of flag controllers. Closed ones are reused before any new object is created.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using XPlan;
 
 /// <summary>
 /// One button per player count. playerCount is set in the inspector and passed on to the map

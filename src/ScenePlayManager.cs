@@ -1,9 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using XPlan.Interface;
-using XPlan.Event;
-using XPlan;
-using XPlan.Utility;
 using UnityEngine.SceneManagement;
 
 /// <summary>

@@ -1,6 +1,4 @@
 using UnityEngine;
-using XPlan;
-using XPlan.Utility;
 using UnityEngine.UI;
 using System.IO;
 using UnityEngine.SceneManagement;

@@ -1,8 +1,6 @@
 using UnityEngine;
-using XPlan;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using XPlan.Utility;
 using System.Xml.Serialization;
 using UnityEngine.SceneManagement;
 using UnityEngine.Assertions;

@@ -61,6 +61,6 @@ public struct XRange : IXLogger
 
     public void Log()
     {
-        Debug.Log("Range( min" + min.ToString() + " ) , max" + max.ToString() + " )");
+        UnityEngine.Debug.Log("Range( min" + min.ToString() + " ) , max" + max.ToString() + " )");
     }
 }
