@@ -87,6 +87,6 @@ public class BlParticleCell : MonoBehaviour
               image.color.a + opacityChangeValue * Time.fixedDeltaTime);
         }
 
-        transform.localRotation             = Quaternion.Euler(transform.rotation.eulerAngles + rotationSpeed * Time.fixedDeltaTime);
+        transform.localRotation             = Quaternion.Euler(transform.localRotation.eulerAngles + rotationSpeed * Time.fixedDeltaTime);
     }
 }

@@ -29,8 +29,8 @@ public class BlUINumberPanel : MonoBehaviour
         set 
         {
             // Units are rebuilt only when the digit count changes, so 99 to 100 rebuilds (2 to 3
-            // units) but 12 to 34 reuses them.
-            if (_number.Length() != value.Length())
+            // units) but 12 to 34 reuses them; the first number always builds them.
+            if (_number.Length() != value.Length() || numberPanelUnitList.Count == 0)
                 maxLength = value.Length();
             _number = value; 
             UpdateNumber();

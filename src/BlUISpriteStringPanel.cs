@@ -195,7 +195,7 @@ public class BlUISpriteStringPanel : MonoBehaviour
         for(int j = 0; j < dataUnitList.Count; j++)
         {
             // _data is read before the null check below, so this loop needs non-null data.
-            if(j < _data.Length && dataUnitList[j].gameObject.activeInHierarchy == false)
+            if(j < _data.Length && dataUnitList[j].gameObject.activeSelf == false)
             {
                 dataUnitList[j].gameObject.SetActive(true);
             }
@@ -203,7 +203,7 @@ public class BlUISpriteStringPanel : MonoBehaviour
             dataUnitList[j].transform.localScale = XVector3Helper.Create(1, 1, 1);
             dataUnitList[j].transform.position = Vector2.zero;
             dataUnitList[j].transform.localPosition = Vector2.zero;
-            if(j >= _data.Length && dataUnitList[j].gameObject.activeInHierarchy == true)
+            if(j >= _data.Length && dataUnitList[j].gameObject.activeSelf == true)
             {
                 dataUnitList[j].gameObject.SetActive(false);
             }
@@ -411,22 +411,16 @@ public class BlUISpriteStringPanel : MonoBehaviour
     #region show hide
     public void Show()
     {
-        foreach(GameObject _ in dataUnitList)
-        {
-            // This toggles the panel's own object, once per unit, not the units themselves; with
-            // no units nothing changes.
-            gameObject.SetActive(true);
-        }
+        // Switches the panel's own object, so units keep their own state and a panel hidden
+        // before its data is set stays hidden.
+        gameObject.SetActive(true);
 
         hidden = false;
     }
 
     public void Hide()
     {
-        foreach(GameObject _ in dataUnitList)
-        {
-            gameObject.SetActive(false);
-        }
+        gameObject.SetActive(false);
         hidden = true;
     }
     #endregion

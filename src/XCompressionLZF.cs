@@ -19,9 +19,10 @@ public static class XCompressionLZF
 		while(true)
 		{
 			compressedSize = lzf.Compress(inputMemoryStream.GetBuffer(), (int)inputMemoryStream.Length, outputBuffer, outputBufferLength);
-			// A zero result is taken to mean the output buffer is too small, so its length doubles
-			// and compression is retried, e.g. 100 input bytes try 100, then 200.
-			if(compressedSize == 0)
+			// A zero result for a non-empty input means the output buffer is too small, so its length
+			// doubles and compression is retried, e.g. 100 input bytes try 100, then 200. An empty
+			// input gives 0 bytes and keeps only the length header.
+			if(compressedSize == 0 && inputMemoryStream.Length > 0)
 			{
 				outputBufferLength *= 2;
 				outputBuffer = new byte[outputBufferLength];

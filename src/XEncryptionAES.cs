@@ -14,34 +14,32 @@ public class XEncryptionAES
     static public int KeySize() { return 256; }
     static string MakeKeyValid(string key)
     {
+        // Counted in UTF-8 bytes, the form the key is used in.
         int size = KeySize() / 8;
-        if (key.Length > size)
+        while (Encoding.UTF8.GetByteCount(key) > size)
         {
-            key = key.Substring(0, size);
+            key = key.Substring(0, key.Length - 1);
         }
-        else
+        while (Encoding.UTF8.GetByteCount(key) < size)
         {
-            while (key.Length < size)
-            {
-                key = key.Append("a");
-            }
+            key = key.Append("a");
         }
 
         return key;
     }
 
 
-    //XOR 암호화(복호화)
+    //XOR 암호화(복호화): each char is XORed, so no data is lost and the same call decrypts.
     static public string EncryptDataWithXorByte(string data, byte key)
     {
-        byte[] dataByte = Encoding.UTF8.GetBytes(data);
+        char[] dataChars = data.ToCharArray();
 
-        for (int i = 0; i < dataByte.Length; i++)
+        for (int i = 0; i < dataChars.Length; i++)
         {
-            dataByte[i] = (byte)(dataByte[i] ^ key);
+            dataChars[i] = (char)(dataChars[i] ^ key);
         }
 
-        return Encoding.UTF8.GetString(dataByte);
+        return new string(dataChars);
     }
 
 
@@ -194,7 +192,10 @@ public class XEncryptionAES
         MemoryStream memoryStream = new MemoryStream(EncryptedData);
         CryptoStream cryptoStream = new CryptoStream(memoryStream, Decryptor, CryptoStreamMode.Read);
         byte[] PlainText = new byte[EncryptedData.Length];
-        int DecryptedCount = cryptoStream.Read(PlainText, 0, PlainText.Length);
+        // One Read may return a single block, so read until the stream ends.
+        int DecryptedCount = 0, readCount;
+        while ((readCount = cryptoStream.Read(PlainText, DecryptedCount, PlainText.Length - DecryptedCount)) > 0)
+            DecryptedCount += readCount;
         memoryStream.Close();
         cryptoStream.Close();
         string DecryptedData = Encoding.Unicode.GetString(PlainText, 0, DecryptedCount);

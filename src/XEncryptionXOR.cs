@@ -9,14 +9,15 @@ using System.Text;
 
 public class XEncryptionXOR
 {
+    // The encrypted string holds one char per byte (ISO-8859-1): XORed bytes are often not UTF-8.
     static public string Encrypt(string data, byte key)
     {
-        return Encoding.UTF8.GetString(Encrypt(Encoding.UTF8.GetBytes(data), key));
+        return Encoding.GetEncoding("iso-8859-1").GetString(Encrypt(Encoding.UTF8.GetBytes(data), key));
     }
 
     static public string Decrypt(string data, byte key)
     {
-        return Encoding.UTF8.GetString(Decrypt(Encoding.UTF8.GetBytes(data), key));
+        return Encoding.UTF8.GetString(Decrypt(Encoding.GetEncoding("iso-8859-1").GetBytes(data), key));
     }
 
     static public byte[] Encrypt(byte[] dataBytes, byte key)

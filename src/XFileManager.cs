@@ -217,14 +217,14 @@ public class XFileManager
 
     public static string[]      StreamingAssetsFileList(bool allDirectories)
     {
-        string[]    files = Directory.GetFiles(StreamingAssetsPath(), "*.*", SearchOption.AllDirectories);
+        string[]    files = Directory.GetFiles(StreamingAssetsPath(), "*.*", allDirectories ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
 
         return  files;
     }
     
     public static string[]      StreamingAssetsFileList(bool allDirectories, string searchKey)
     {
-        string[]    files = Directory.GetFiles(StreamingAssetsPath(), searchKey, SearchOption.AllDirectories);
+        string[]    files = Directory.GetFiles(StreamingAssetsPath(), searchKey, allDirectories ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
 
         return  files;
     }

@@ -109,6 +109,7 @@ public class XGUIPrimitiveRenderer : XSingleton<XGUIPrimitiveRenderer>
     public void Line_Draw(Vector2 pointWorldCoordinateA, Vector2 pointWorldCoordinateB, Color color)
     {
         // Uses the width from the previous call, or 1 if no width has been given yet.
+        Line_Initialize();
         Line_Draw(pointWorldCoordinateA, pointWorldCoordinateB, color, line.width);
     }
 }

@@ -169,7 +169,7 @@ public class XInputControllerTouch : XInputController
             switch (unit.state)
             {
                 case XInputUnit.State.Pressed:
-                    unit.Add(XInputUnit.State.HeldDown, Input.mousePosition.ToVector2(), time);
+                    unit.Add(XInputUnit.State.HeldDown, unit.RecordCurrent().positionPixel, time);
                     break;
                 case XInputUnit.State.Released:
                     unit.Reset();

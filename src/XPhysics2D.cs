@@ -116,12 +116,11 @@ public static class XPhysics2D
 	}
 
 	/// <summary>
-	/// RotateAround takes a point and then an axis, so pivot is used here as the rotation axis
-	/// around the transform's own position.
+	/// Turns the transform about the Z axis through pivot, moving its position around pivot too.
 	/// </summary>
 	public static void RotateAxisZ( Transform transform , Vector3 pivot, float angleDegree )
 	{
-		transform.RotateAround( transform.position, pivot, angleDegree );
+		transform.RotateAround( pivot, Vector3.forward, angleDegree );
 	}
 	#endregion
 }

@@ -209,20 +209,20 @@ public struct XRect2D : IXLogger
     }
     
     /// <summary>
-    /// The offset is leftBottom * scale / 2, not size, so the result depends on the rectangle's
-    /// position. For example, (2,2) scaled by 2 gives left-bottom (0,0).
+    /// Scales the size about the centre, which stays where it was. For example, (2,2) with size
+    /// (2,2) scaled by 2 gives left-bottom (1,1) and size (4,4).
     /// </summary>
     public static XRect2D operator*(XRect2D rect, float scale)
     {
         XRect2D result = new XRect2D ();
-        result.Set (rect.leftBottom - rect.leftBottom * (scale/2.0f), rect.size*scale);
+        result.Set (rect.leftBottom - rect.size * ((scale - 1) / 2.0f), rect.size*scale);
         return result;
     }
     
     public static XRect2D operator*(XRect2D rect, Vector2 scale)
     {
         XRect2D result = new XRect2D ();
-        result.Set (rect.leftBottom - rect.leftBottom.Multiply (scale / 2), rect.size.Multiply (scale));
+        result.Set (rect.leftBottom - rect.size.Multiply ((scale - Vector2.one) / 2), rect.size.Multiply (scale));
         return result;
     }
 }

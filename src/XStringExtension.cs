@@ -170,13 +170,12 @@ public static class XStringExtension
 		}
 
 		/// <summary>
-		/// Only trailing carriage returns are removed; a trailing newline character stops the loop
-		/// and stays.
+		/// Removes every trailing line feed and carriage return, so "a\r\n" gives "a".
 		/// </summary>
 		public static string RemoveLastLineFeed (this string thisString)
 		{
 				while (thisString.Length > 0) {
-						if (thisString [thisString.Length - 1] == '\r') {
+						if (thisString [thisString.Length - 1] == '\r' || thisString [thisString.Length - 1] == '\n') {
 								thisString = thisString.Remove (thisString.Length - 1, 1);
 						} else {
 								break;

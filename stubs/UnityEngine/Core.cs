@@ -397,7 +397,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects) { go.isDestroyed = true; foreach (Component c in go.components) c.isDestroyed = true; }
 			objects.Clear(); destroyQueue.Clear(); coroutines.Clear();
-			pendingScene = null; activeScene = ""; quitRequested = false; Quit = false; FrameCount = 0;
+			pendingScene = null; activeScene = ""; quitRequested = false; Quit = false; FrameCount = 0; fixedTimeAccumulator = 0;
 			Time.Reset();
 			Input.Clear();
 		}
@@ -481,7 +481,12 @@ namespace UnityEngine
 			while (Time.fixedDeltaTime > 0 && fixedTimeAccumulator >= Time.fixedDeltaTime)
 			{
 				fixedTimeAccumulator -= Time.fixedDeltaTime;
-				foreach (MonoBehaviour mb in Behaviours()) if (Alive(mb)) Invoke(mb, "FixedUpdate");
+				foreach (MonoBehaviour mb in Behaviours())
+				{
+					// A script made in an earlier step of this frame gets its Start before its first FixedUpdate.
+					if (!mb.started && Alive(mb)) { mb.started = true; Invoke(mb, "Start"); }
+					if (Alive(mb)) Invoke(mb, "FixedUpdate");
+				}
 			}
 			foreach (MonoBehaviour mb in Behaviours()) if (mb.started && Alive(mb)) Invoke(mb, "Update");
 			foreach (Coroutine co in coroutines.ToArray())

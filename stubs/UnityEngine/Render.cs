@@ -17,11 +17,19 @@ namespace UnityEngine
 		public string sortingLayerName { get; set; } = "Default";
 		public int sortingOrder { get; set; }
 
-		/// <summary>The renderer's own material; a default one is made on first read.</summary>
+		bool materialIsOwn;
+
+		/// <summary>The renderer's own material: a default one is made on first read, and a material set from outside is
+		/// copied on the first read after, so changes made through this property reach this renderer only.</summary>
 		public Material material
 		{
-			get { return materialValue ?? (materialValue = new Material(Shader.Find("Sprites/Default"))); }
-			set { materialValue = value; }
+			get
+			{
+				if (materialValue == null) { materialValue = new Material(Shader.Find("Sprites/Default")); materialIsOwn = true; }
+				else if (!materialIsOwn) { materialValue = new Material(materialValue) { name = materialValue.name + " (Instance)" }; materialIsOwn = true; }
+				return materialValue;
+			}
+			set { materialValue = value; materialIsOwn = false; }
 		}
 
 		/// <summary>World-space bounds: the value set, or else what the renderer computes from what it draws.</summary>
@@ -112,6 +120,15 @@ namespace UnityEngine
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
 		public Material(Shader shader) { this.shader = shader; }
+
+		/// <summary>A copy of source: its shader, name, colours and floats.</summary>
+		public Material(Material source)
+		{
+			shader = source.shader;
+			name = source.name;
+			colors = new Dictionary<string, Color>(source.colors);
+			floats = new Dictionary<string, float>(source.floats);
+		}
 
 		public Shader shader { get; set; }
 

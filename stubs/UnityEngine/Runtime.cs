@@ -121,7 +121,15 @@ namespace UnityEngine
 			return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
 		}
 
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
+		/// <summary>As Load; a Sprite is asked of a PNG file and covers the whole image (its size read from the PNG header).</summary>
+		public static T Load<T>(string path) where T : Object
+		{
+			Object asset = Load(path);
+			byte[] b = (asset as TextAsset)?.bytes;
+			if (typeof(T) != typeof(Sprite) || b == null) return asset as T;
+			if (b.Length < 24 || b[1] != 'P' || b[2] != 'N' || b[3] != 'G') return null;
+			return Sprite.Create(asset.name, b[16] << 24 | b[17] << 16 | b[18] << 8 | b[19], b[20] << 24 | b[21] << 16 | b[22] << 8 | b[23]) as T;
+		}
 	}
 
 	/// <summary>Reads a local path or file:// URL at once, an http(s) URL over the network in the background.</summary>

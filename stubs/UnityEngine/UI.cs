@@ -144,7 +144,9 @@ namespace UnityEngine.UI
 	{
 		public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
 		public Sprite sprite { get; set; }
-		public float fillAmount { get; set; } = 1f;
+		float fill = 1f;
+		/// <summary>Clamped to [0, 1] when set.</summary>
+		public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
 		public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
 	}
 
