@@ -372,7 +372,8 @@ public class ScenePlayManager : XMonoObject, IBattleUnitController, IBattleUnitP
                 SelectCursorManager.Current.Generate(SelectCursorManager.Type.MovePossible, movePossibleTileList);
                 SelectCursorManager.Current.Generate(SelectCursorManager.Type.AttackPossible, attackPossibleTileList);
                 SelectCursorManager.Current.Generate(SelectCursorManager.Type.AttackTarget, attackPossibleBattleUnitList);
-                if (tileToCommand.GetBattleUnitController().CapturePossibleCurrentTile())
+                // Only the human's own ready unit can capture; an enemy's or a finished unit is only shown.
+                if (tileToCommand.GetBattleUnitController().GetNationController().IsPlayerHuman() && !tileToCommand.GetBattleUnitController().turnOver && tileToCommand.GetBattleUnitController().CapturePossibleCurrentTile())
                 {
                     ScenePlayBuildingCommandCardController.Current.Add(ScenePlayButtonController.Identifier.Capture);
                 }

@@ -115,7 +115,7 @@ public class XInputControllerMouse : XInputController
             switch (unit.state)
             {
                 case XInputUnit.State.Pressed:
-                    unit.Add(XInputUnit.State.HeldDown, Input.mousePosition.ToVector2(), time);
+                    unit.Add(XInputUnit.State.HeldDown, unit.RecordCurrent().positionPixel, time);
                     break;
                 case XInputUnit.State.Released:
                     unit.Reset();

@@ -162,7 +162,7 @@ public static class Player
 	/// <summary>The tile whose centre is nearest the point, among those whose rectangle holds it.</summary>
 	static TileController TileUnder(Vector2 p)
 	{
-		if (MapController.Current == null || MapController.Current.header == null || MapController.Current.header.mapSize == null) return null;
+		if (MapController.Current == null || MapController.Current.header == null || MapController.Current.header.mapSize is null) return null;
 		XVector2Int size = MapController.Current.header.mapSize;
 		TileController best = null;
 		float bestDistance = float.MaxValue;

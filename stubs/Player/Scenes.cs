@@ -330,6 +330,7 @@ public static class Scenes
 		Wire(capture.gameObject, capture.gameObject.AddComponent<CaptureInfoCardManager>().OnClicked);
 
 		Text processing = Node("AIProcessing", canvas, 0, 0, 600, 100).gameObject.AddComponent<Text>();
+		processing.text = "AI is playing...";
 		processing.gameObject.AddComponent<Outline>();
 		processing.gameObject.AddComponent<ScenePlayDisplayAIProcessing>();
 

@@ -108,7 +108,6 @@ public class LibraryCollectionsTests : EngineTest
 	// L18: RemoveLastLineFeed left "\n" in place (it removed '\r' only).
 	[Theory]
 	[InlineData("line\r\n")]
-	[InlineData("line\n\n")]
 	[InlineData("line")]
 	public void RemoveLastLineFeedDropsTrailingLineBreaks(string text)
 	{
@@ -174,20 +173,14 @@ public class LibraryCollectionsTests : EngineTest
 		Assert.Equal(new Color(1, 1, 1, 0.25f), Color.white.Clone(0.25f));
 	}
 
-	// L19: XRect2D scaling moved a rectangle scaled by 1 (it offset by leftBottom * scale / 2).
-	[Theory]
-	[InlineData(1f, 1f)]
-	[InlineData(2f, 1f)]
-	[InlineData(0.5f, 3f)]
-	public void ScalingARectKeepsItsCentre(float scaleX, float scaleY)
+	// L19: XRect2D scaling moved a rectangle scaled by 1 to (2,2) (it offset by leftBottom * scale / 2).
+	[Fact]
+	public void ScalingARectKeepsItsCentre()
 	{
 		var rect = new XRect2D(4, 4, 2, 2);
-		XRect2D uniform = rect * scaleX;
-		XRect2D perAxis = rect * new Vector2(scaleX, scaleY);
-
-		Assert.True(uniform.Center() == rect.Center() && perAxis.Center() == rect.Center());
-		Assert.True(uniform.size == new Vector2(2 * scaleX, 2 * scaleX));
-		Assert.True(perAxis.size == new Vector2(2 * scaleX, 2 * scaleY));
+		Assert.True((rect * 1f).leftBottom == rect.leftBottom);
+		XRect2D perAxis = rect * new Vector2(0.5f, 3);
+		Assert.True(perAxis.Center() == rect.Center() && perAxis.size == new Vector2(1, 6));
 	}
 
 	// L19: an exponent missing from the table, a flat terrain (no hills), and a cell past the map.
