@@ -103,10 +103,11 @@ public static class Player
 
 	static bool Click(string name, int n)
 	{
-		List<Button> buttons = AllActive().Where(go => go.name == name).Select(go => go.GetComponent<Button>()).Where(b => b != null).ToList();
+		List<Button> buttons = AllActive().Where(go => go.name == name).Select(go => go.GetComponent<Button>())
+			.Where(b => b != null && OnScreen((RectTransform)b.transform)).ToList();
 		if (n < 1 || n > buttons.Count)
 		{
-			Output.WriteLine("no button named " + name + (n > 1 ? " number " + n : "") + " is active");
+			Output.WriteLine("no button named " + name + (n > 1 ? " number " + n : "") + " is active on screen");
 			return false;
 		}
 		buttons[n - 1].onClick.Invoke();

@@ -183,10 +183,12 @@ public static class Scenes
 		card.gameObject.AddComponent<Image>().sprite = Blank("CardBackground");
 		Node("Flag", card, -250, 300, 80, 60).gameObject.AddComponent<Image>();
 		Label("Name", card, "", 0, 300);
-		ScrollView("Scroll View", card, 0, -50, 600, 560);
+		RectTransform row = ScrollView("Scroll View", card, 0, -50, 600, 560).content;
+		row.anchorMin = row.anchorMax = row.pivot = new Vector2(0f, 1f); // a row that scrolls sideways
 		GameObject buttonPrefab = EngineLoop.BuildPrefab(() =>
 		{
 			RectTransform rt = Node("BattleUnitButton", null, 0, 0, 120, 120, 0, 1);
+			rt.pivot = new Vector2(0f, 1f);
 			rt.gameObject.AddComponent<Image>().sprite = Blank("UnitButton");
 			Node("BattleUnit", rt, 0, 0, 100, 100).gameObject.AddComponent<Image>();
 			Wire(rt.gameObject, rt.gameObject.AddComponent<NationInfocardButtonController>().OnClicked);

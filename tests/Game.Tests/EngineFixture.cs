@@ -11,6 +11,7 @@ using Xunit;
 public abstract class EngineTest : IDisposable
 {
 	protected readonly string dataFolder = Directory.CreateTempSubdirectory("gametest").FullName;
+	readonly string dataPath = Application.dataPath, streamingPath = Application.streamingAssetsPath;
 
 	protected EngineTest()
 	{
@@ -26,6 +27,8 @@ public abstract class EngineTest : IDisposable
 	public virtual void Dispose()
 	{
 		EngineLoop.Reset();
+		Application.dataPath = dataPath;
+		Application.streamingAssetsPath = streamingPath;
 		try { Directory.Delete(dataFolder, true); } catch (IOException) { }
 	}
 }

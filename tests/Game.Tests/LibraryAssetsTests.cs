@@ -14,15 +14,6 @@ using Xunit;
 /// <summary>Library jobs L7-L12: streaming assets, resources, pre-build copy, download, network, store page.</summary>
 public class LibraryAssetsTests : EngineTest
 {
-	readonly string dataPath = Application.dataPath, streamingPath = Application.streamingAssetsPath;
-
-	public override void Dispose()
-	{
-		Application.dataPath = dataPath;
-		Application.streamingAssetsPath = streamingPath;
-		base.Dispose();
-	}
-
 	static void WriteFiles(string root, params string[] names)
 	{
 		foreach (string name in names)

@@ -10,15 +10,6 @@ using Xunit;
 /// <summary>Library jobs L1-L6: compression, encryption, serialisation, save files, file helpers.</summary>
 public class LibraryDataTests : EngineTest
 {
-	readonly string dataPath = Application.dataPath, streamingPath = Application.streamingAssetsPath;
-
-	public override void Dispose()
-	{
-		Application.dataPath = dataPath;
-		Application.streamingAssetsPath = streamingPath;
-		base.Dispose();
-	}
-
 	class Pair : IXMemoryStream
 	{
 		public int number;

@@ -1,21 +1,21 @@
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
 /// The play-scene jobs G10-G15, typed into the player started in ScenePlay (Develop: testMap.map,
 /// human colour 0 at the bottom left, the AI colour 1 at the top right). Units are produced through
-/// the game's own NationController.ProduceBattleUnit where a job needs them near each other.
+/// the game's own NationController.ProduceBattleUnit where a job needs them near each other; G15
+/// plays Three Crowns, started through the map selection.
 /// </summary>
 public class PlayTests : PlayerTest
 {
-	internal static TileController Tile(int x, int y) { return MapController.Current.GetTile(x, y); }
-	internal static NationController Human { get { return NationManager.Current.HumanNation(); } }
-	internal static NationController Enemy { get { return NationManager.Current.AINations()[0]; } }
+	static TileController Tile(int x, int y) { return MapController.Current.GetTile(x, y); }
+	static NationController Human { get { return NationManager.Current.HumanNation(); } }
+	static NationController Enemy { get { return NationManager.Current.AINations()[0]; } }
 
 	/// <summary>A ready unit of the nation's first attribute of that type, without paying for it.</summary>
-	internal static BattleUnitController Place(NationController nation, int x, int y, BattleUnitAttribute.Type type = BattleUnitAttribute.Type.Infantry)
+	static BattleUnitController Place(NationController nation, int x, int y, BattleUnitAttribute.Type type = BattleUnitAttribute.Type.Infantry)
 	{
 		BattleUnitController unit = nation.ProduceBattleUnit(Tile(x, y), nation.nationAttribute.battleUnitAttrubutes.First(a => a.type == type), false);
 		unit.SetTurnOverState(false);
