@@ -138,7 +138,7 @@ namespace UnityEngine
 			t.owner = this;
 			components.Add(t);
 			if (EngineLoop.buildingPrefab) isPrefab = true;
-			EngineLoop.Register(this);
+			else EngineLoop.Register(this);
 		}
 
 		public string tag { get; set; } = "Untagged";
@@ -413,7 +413,7 @@ namespace UnityEngine
 
 		internal static IEnumerable<GameObject> LiveObjects()
 		{
-			return objects.Where(go => !go.isDestroyed && !go.InPrefab).ToList();
+			return objects.Where(go => !go.isDestroyed).ToList();
 		}
 
 		internal static void Invoke(Component c, string message, params object[] args)
