@@ -103,7 +103,7 @@ public static class Scenes
 		var spriteArray = new Sprite[count];
 		for (int i = 0; i < count; i++) spriteArray[i] = Blank("Tile" + (TileResourceManager.TileType)i);
 		// The scene's inspector values are in place before Awake, as Unity deserialises them first.
-		TileResourceManager resources = AddWithValues<TileResourceManager>(manager, c => c.tileSpriteArray = spriteArray);
+		AddWithValues<TileResourceManager>(manager, c => c.tileSpriteArray = spriteArray);
 	}
 
 	static T AddWithValues<T>(GameObject go, Action<T> set) where T : MonoBehaviour
@@ -170,8 +170,11 @@ public static class Scenes
 			"TextProductionBaseValue", "TextProductionCityValue", "TextProductionFactoryValue", "TextProductionAirportValue" };
 		for (int i = 0; i < 11; i++) names.Add("TextTerrainsValueMobility" + i);
 		for (int i = 0; i < 11; i++) names.Add("TextTerrainsValueDefense" + i);
-		for (int i = 0; i < names.Count; i++) Label(names[i], scroll.content, "", 0, -30 - i * 40, 560, 40).rectTransform.anchorMin = new Vector2(0.5f, 1f);
-		foreach (Text value in scroll.content.GetComponentsInChildren<Text>()) value.rectTransform.anchorMax = new Vector2(0.5f, 1f);
+		for (int i = 0; i < names.Count; i++)
+		{
+			RectTransform value = Label(names[i], scroll.content, "", 0, -30 - i * 40, 560, 40).rectTransform;
+			value.anchorMin = value.anchorMax = new Vector2(0.5f, 1f);
+		}
 		scroll.content.sizeDelta = new Vector2(600, names.Count * 40 + 20);
 		card.gameObject.AddComponent<BattleUnitInfoCardController>();
 		return card;
@@ -226,8 +229,8 @@ public static class Scenes
 		Node("DisabledImage", mapList.transform, 0, 0, 680, 860).gameObject.AddComponent<Image>().sprite = Blank("Disabled");
 		ScrollRect nationList = ScrollView("ScrollViewNationList", canvas, 0, -200, 680, 860, 0.5f, 1f);
 		nationList.GetComponent<RectTransform>().pivot = new Vector2(0.5f, 1f);
-		Label("TextTitle", canvas, "Select Map", 0, -60, 600, 80).GetComponent<RectTransform>().anchorMin = new Vector2(0.5f, 1f);
-		canvas.FindChild("TextTitle").GetComponent<RectTransform>().anchorMax = new Vector2(0.5f, 1f);
+		RectTransform title = Label("TextTitle", canvas, "Select Map", 0, -60, 600, 80).rectTransform;
+		title.anchorMin = title.anchorMax = new Vector2(0.5f, 1f);
 		for (int count = 2; count <= 4; count++)
 		{
 			RectTransform button = ButtonNode("ButtonPlayer" + count, canvas, count + " Players", null, -240 + (count - 2) * 240, -140, 220, 70, 0.5f, 1f);

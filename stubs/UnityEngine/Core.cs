@@ -50,12 +50,12 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			return EngineLoop.Clone(original, null);
+			return EngineLoop.Clone(original);
 		}
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			T copy = EngineLoop.Clone(original, null);
+			T copy = EngineLoop.Clone(original);
 			Transform t = (copy as GameObject)?.transform ?? (copy as Component)?.transform;
 			if (t != null) { t.position = position; t.rotation = rotation; }
 			return copy;
@@ -79,7 +79,6 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner.transform; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 		internal override string GetObjectName() { return owner != null ? owner.name : base.GetObjectName(); }
 		internal override void SetObjectName(string value) { if (owner != null) owner.name = value; else base.SetObjectName(value); }
 
@@ -340,8 +339,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public Transform Find(string childName) { return FindChild(childName); }
-
 		public void SetAsLastSibling()
 		{
 			if (parentTransform == null) return;
@@ -587,7 +584,7 @@ namespace UnityEngine
 			co.waiters.Clear();
 		}
 
-		internal static T Clone<T>(T original, Transform parent) where T : Object
+		internal static T Clone<T>(T original) where T : Object
 		{
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
 			if (source == null) throw new ArgumentException("Instantiate needs a GameObject or a Component");
@@ -600,9 +597,8 @@ namespace UnityEngine
 			copy.name = source.name + "(Clone)";
 			foreach (var pair in map.ToArray())
 				if (pair.Key is Component c) CopyFields(c, (Component)pair.Value, map);
-			var sourcePos = source.transform.position;
-			copy.transform.localPosition = source.transform.localPosition;
-			if (copy.transform is RectTransform == false) copy.transform.position = sourcePos;
+			// The copied local values stand; a plain root keeps the original's world position.
+			if (!(copy.transform is RectTransform)) copy.transform.position = source.transform.position;
 			AwakeTree(copy);
 			return (T)map[original];
 		}

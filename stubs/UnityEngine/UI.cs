@@ -13,11 +13,6 @@ namespace UnityEngine
 		internal Vector2 anchoredPositionValue, sizeDeltaValue = new Vector2(100, 100);
 		internal float z;
 
-		internal override void CopyFrom(Transform old)
-		{
-			base.CopyFrom(old);
-		}
-
 		public Vector2 anchorMin { get { return anchorMinValue; } set { anchorMinValue = value; } }
 		public Vector2 anchorMax { get { return anchorMaxValue; } set { anchorMaxValue = value; } }
 		public Vector2 pivot { get { return pivotValue; } set { pivotValue = value; } }

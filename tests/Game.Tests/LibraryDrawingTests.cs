@@ -351,7 +351,7 @@ public class LibraryDrawingTests : EngineTest
 			part.AddComponent<Image>();
 			part.transform.SetParent(go.transform);
 		}
-		go.transform.Find("MaskImage").gameObject.AddComponent<Mask>();
+		go.transform.FindChild("MaskImage").gameObject.AddComponent<Mask>();
 		new GameObject("Text").AddComponent<Text>().transform.SetParent(go.transform);
 		return go;
 	}
@@ -370,7 +370,7 @@ public class LibraryDrawingTests : EngineTest
 		image.Value = 1f;
 		image.EnableMask = false;
 		Assert.Equal(new[] { 0.3f, 1f }, changes);
-		Assert.False(image.transform.Find("MaskImage").GetComponent<Image>().enabled);
+		Assert.False(image.transform.FindChild("MaskImage").GetComponent<Image>().enabled);
 
 		ImageSlider older = SliderParts(false).AddComponent<ImageSlider>();
 		older.onValueChanged = new ImageSlider.ImageSliderEvent();
