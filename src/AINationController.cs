@@ -92,7 +92,8 @@ public class AINationController : XMonoObject, IAIBattleUnitController {
 	/// <summary>
 	/// The tile to move to when no attack is taken. The building move is taken when it brings the
 	/// unit closer, or when the unit already stands on that building; otherwise the unit heads for
-	/// the nearest enemy unit, and with neither it stays on its own tile.
+	/// the nearest enemy unit; with neither a unit that can't capture moves off an enemy or neutral
+	/// building it stands on, and any other it stays on its own tile.
 	/// </summary>
 	private TileController MoveTarget(BattleUnitController battleUnit) {
 		AIBattleUnitController aiController = battleUnit.aiController;
@@ -112,6 +113,14 @@ public class AINationController : XMonoObject, IAIBattleUnitController {
 		List<BattleUnitController> enemyBattleUnitList = aiController.EnemyBattleUnitListSortedByDistance();
 		if(enemyBattleUnitList.Count > 0) {
 			return aiController.GetBestMoveTargetToReach(enemyBattleUnitList.FirstItem().TileController());
+		}
+
+		// A unit that can't capture leaves an enemy or neutral building free for the ones that can.
+		if(!battleUnit.CaptureBuildingPossible() && currentTile.IsBuilding() && currentTile.nationIdentifier != battleUnit.nationIdentifier) {
+			List<TileController> tileListMovePossible = battleUnit.GetTileMovePossible();
+			if(tileListMovePossible.Count > 0) {
+				return tileListMovePossible.FirstItem();
+			}
 		}
 
 		return currentTile;

@@ -118,7 +118,11 @@ public class BlScrolling : MonoBehaviour
 			
             if (Mathf.Abs(m_currentVelocity.y) > 0)
             {
-                Decelerate(100f);
+                // Out of range the spring alone brings the offset back to the edge.
+                if (m_currentoffsetPosition.y >= 0 && m_currentoffsetPosition.y <= m_endPosition.y)
+                {
+                    Decelerate(100f);
+                }
                 // m_updateCallback must be set before scrolling starts; all movement goes through
                 // this call.
                 m_updateCallback(m_currentVelocity * Time.deltaTime);

@@ -57,6 +57,12 @@ public class XAStar : XSingletonMonoObject<XAStar>
 		return retNode;
 	}
 	
+	void NodeListOpened_Remove(XAStarNode node)
+	{
+		nodeListOpenedKeyCost.RemoveAt(nodeListOpenedKeyCost.IndexOfValue(node));
+		nodeListOpenedKeyINode.Remove(node.iNode);
+	}
+
 	bool NodeListOpened_Exists(IXAStarNode iNode) 
 	{ 
 		return nodeListOpenedKeyINode.ContainsKey(iNode);
@@ -265,21 +271,23 @@ public class XAStar : XSingletonMonoObject<XAStar>
 					nodeDictionaryTotal.Add (n, next);
 				}
 
+				// open list 에 있으면 새 F 값으로 다시 넣는다.
+				if (NodeListOpened_Exists(n))
+				{
+					NodeListOpened_Remove(next);
+				}
+
 				next.Cost_G = newCost_G;
 				next.Cost_F = newCost_F;
 				next.parent = begin;
 
-				// open list 에 없으면 넣는다.
 				// closed list 에 있으면 지워서 다시 Open 한다.
 				if (nodeDictionaryClosed.ContainsKey(n))
 				{
 					nodeDictionaryClosed.Remove(n);
 				}
 
-				if (!NodeListOpened_Exists(n))
-				{
-					NodeListOpened_Add (next);
-				}
+				NodeListOpened_Add (next);
 			}
 
 			// 방금 작업 마친 Node 를 Closed List 에 넣는다.

@@ -49,6 +49,11 @@ public class XAStarCoroutine : XSingletonMonoObject<XAStarCoroutine> {
 								return node;
 							}
 
+	private void 			NodeListOpened_Remove(XAStarNode node) {
+								nodeListOpenedKeyCost.RemoveAt(nodeListOpenedKeyCost.IndexOfValue(node));
+								nodeListOpenedKeyINode.Remove(node.iNode);
+							}
+
 	private bool 			NodeListOpened_Exists(IXAStarNode iNode) {
 								return nodeListOpenedKeyINode.ContainsKey(iNode);
 							}
@@ -291,6 +296,11 @@ public class XAStarCoroutine : XSingletonMonoObject<XAStarCoroutine> {
 											nodeDictionaryTotal.Add(iNodeLinked, nodeLinked);
 										}
 
+										// Take out of opened list, to add again under the new F
+										if(NodeListOpened_Exists(iNodeLinked)) {
+											NodeListOpened_Remove(nodeLinked);
+										}
+
 										nodeLinked.Cost_G = newCostG;
 										nodeLinked.Cost_F = newCostF;
 										nodeLinked.parent = nodeBest;
@@ -301,9 +311,7 @@ public class XAStarCoroutine : XSingletonMonoObject<XAStarCoroutine> {
 										}
 										
 										// Add to opend list
-										if(NodeListOpened_Exists(iNodeLinked) == false) {
-											NodeListOpened_Add(nodeLinked);
-										}
+										NodeListOpened_Add(nodeLinked);
 									}
 									
 									// Add to closed list

@@ -42,17 +42,16 @@ public static class XPhysics2D
 			movePosition.y += Mathf.Sin (eulerAngle) * distance;
 			break;
 			
-		// Left adds (sin, cos) and Right subtracts it. These are not the perpendicular of (cos,
-		// sin), so check the result before relying on the direction.
+		// Left is Forward turned 90 degrees counter-clockwise, (sin, -cos), and Right the opposite.
 		case Direction.Left:
 			movePosition.x += Mathf.Sin (eulerAngle) * distance;
-			movePosition.y += Mathf.Cos (eulerAngle) * distance;
+			movePosition.y -= Mathf.Cos (eulerAngle) * distance;
 			
 			break;
 			
 		case Direction.Right:
 			movePosition.x -= Mathf.Sin (eulerAngle) * distance;
-			movePosition.y -= Mathf.Cos (eulerAngle) * distance;
+			movePosition.y += Mathf.Cos (eulerAngle) * distance;
 			break;
 		}
 

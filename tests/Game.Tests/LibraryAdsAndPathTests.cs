@@ -16,18 +16,22 @@ public class LibraryAdsAndPathTests : EngineTest
 		public override string ToString() { return x + "," + y; }
 	}
 
-	/// <summary>A 4 x 3 grid of unit steps with walls at (1,0) and (1,1): from (0,0) to (3,0) goes round them at cost 7.</summary>
+	/// <summary>A grid of unit steps, by default 4 x 3 with walls at (1,0) and (1,1): from (0,0) to (3,0) goes round them at cost 7.</summary>
 	class Board : IXAStarCoroutine
 	{
-		public readonly Cell[,] cells = new Cell[4, 3];
-		public readonly HashSet<(int, int)> walls = new HashSet<(int, int)> { (1, 0), (1, 1) };
+		public readonly Cell[,] cells;
+		public readonly HashSet<(int, int)> walls;
 		public List<IXAStarNode> reached;
 		public XAStarPath path;
 		public int pathsFinished;
 
-		public Board()
+		public Board() : this(4, 3, (1, 0), (1, 1)) { }
+
+		public Board(int width, int height, params (int, int)[] walls)
 		{
-			foreach (int x in Enumerable.Range(0, 4)) foreach (int y in Enumerable.Range(0, 3)) cells[x, y] = new Cell(x, y);
+			cells = new Cell[width, height];
+			this.walls = new HashSet<(int, int)>(walls);
+			foreach (int x in Enumerable.Range(0, width)) foreach (int y in Enumerable.Range(0, height)) cells[x, y] = new Cell(x, y);
 			foreach (Cell a in cells) foreach (Cell b in cells) if (Math.Abs(a.x - b.x) + Math.Abs(a.y - b.y) == 1) a.links.Add(b);
 		}
 
@@ -95,6 +99,19 @@ public class LibraryAdsAndPathTests : EngineTest
 
 		Assert.Equal((7f, 8, "0,0", "3,0"), (path.cost, path.NodeCount(), path.Node(0).ToString(), path.Node(7).ToString()));
 		Assert.Equal("0,1 0,2 1,2", SortedNames(reached));
+	}
+
+	// A node already open that is reached more cheaply must come out under its new F, or the path found is longer.
+	[Fact]
+	public void AStarPathsAreTheShortestWhenAnOpenNodeGetsCheaper()
+	{
+		var board = new Board(5, 3, (1, 1));
+
+		XAStarPath path = XAStar.Instance.FindPath(board, board.cells[4, 0], board.cells[0, 1], 0);
+		XAStarCoroutine.Instance.FindPath(board, board.cells[4, 0], board.cells[0, 1], 1f);
+		Frames(1);
+
+		Assert.Equal((5f, 5f), (path.cost, board.path.cost));
 	}
 
 	[Theory]

@@ -405,7 +405,7 @@ public class LibraryDrawingTests : EngineTest
 	}
 
 	// L30: a drag moves by 0.7 of the pointer, past the end only by what is left of a 20% margin, and not at all when
-	// disabled; a throw glides on and stops; an offset above the top springs back; a forced offset sends the difference.
+	// disabled; a throw glides on and stops; an offset past either edge springs back to it; a forced offset sends the difference.
 	[Fact]
 	public void ScrollingDragsGlidesAndSpringsBack()
 	{
@@ -443,11 +443,15 @@ public class LibraryDrawingTests : EngineTest
 		scrolling.OnPointDrag();
 		Assert.Equal(count, moves.Count);
 
-		scrolling.CurrentOffsetPosition = new Vector2(0, -100);
-		scrolling.OnPointDown();
-		scrolling.OnPointEndDrag();
-		for (int i = 0; i < 30; i++) { Frames(1); scrolling.OnUpdate(); }
-		Assert.InRange(scrolling.CurrentOffsetPosition.y, -10f, 0f);
+		// Out of range the spring brings the offset back to the edge, at either end.
+		foreach ((float from, float edge) in new[] { (-184.66f, 0f), (560f, 500f) })
+		{
+			scrolling.CurrentOffsetPosition = new Vector2(0, from);
+			scrolling.OnPointDown();
+			scrolling.OnPointEndDrag();
+			for (int i = 0; i < 60; i++) { Frames(1); scrolling.OnUpdate(); }
+			Assert.Equal(edge, scrolling.CurrentOffsetPosition.y, 0.1f);
+		}
 
 		scrolling.SetForceOffsetPosition(new Vector2(0, 250));
 		Assert.Equal(250f, scrolling.CurrentOffsetPosition.y, 3);
@@ -519,6 +523,23 @@ public class LibraryDrawingTests : EngineTest
 		turned.rotation = Quaternion.identity;
 		XPhysics2D.RotateAxisZ(turned, 90);
 		Assert.True(Near(turned.position, new Vector3(3, 4, 0)) && Near(turned.eulerAngles, new Vector3(0, 0, 90)));
+	}
+
+	// Left is Forward turned a quarter counter-clockwise and Right clockwise, at any facing.
+	[Fact]
+	public void SideStepsAreForwardTurnedAQuarter()
+	{
+		Transform moved = new GameObject("mover").transform;
+		moved.rotation = Quaternion.Euler(0, 0, 45);
+		XPhysics2D.Move(moved, XPhysics2D.Direction.Forward, 1);
+		Vector3 forward = moved.position;
+
+		moved.position = Vector3.zero;
+		XPhysics2D.Move(moved, XPhysics2D.Direction.Left, 1);
+		Assert.True(Near(moved.position, new Vector3(-forward.y, forward.x, 0)));
+		moved.position = Vector3.zero;
+		XPhysics2D.Move(moved, XPhysics2D.Direction.Right, 1);
+		Assert.True(Near(moved.position, new Vector3(forward.y, -forward.x, 0)));
 	}
 
 	// L33: one receiver, named and kept across a scene load, stores the id it is given; GetUniqueID does nothing.

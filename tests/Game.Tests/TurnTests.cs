@@ -99,6 +99,18 @@ public class TurnTests : PlayerTest
 	}
 
 	[Fact]
+	public void AnAIUnitThatCannotCaptureLeavesTheHumanHeadquartersToOneThatCan()
+	{
+		Start("ScenePlay");
+		Enemy.ProduceBattleUnit(Tile(1, 1), Enemy.nationAttribute.battleUnitAttrubutes.First(a => !a.captureBuilding), false);
+		Place(Enemy, 3, 1);
+		string lost = Type("click ButtonTurnOver", "wait 3", "click ButtonTurnOver", "wait 3", "show");
+
+		Assert.Contains("CaptureInfoCard/Text: You lose!", lost);
+		Assert.True(Human.destroyed);
+	}
+
+	[Fact]
 	public void G18_OptionAndBackOpenThePausingPopupNoResumesYesGoesToTheMenu()
 	{
 		Start("ScenePlay");
