@@ -1,7 +1,6 @@
-/// <summary>
-/// Marks an object that XMonoObject.RegisterEventListener can hold; the event interfaces that
-/// extend it declare the calls.
-/// </summary>
-public interface IXEventListener
-{
+/*
+ * Marks an object that XMonoObject.RegisterEventListener can hold; the event interfaces that
+ * extend it declare the calls.
+ */
+public interface IXEventListener {
 }

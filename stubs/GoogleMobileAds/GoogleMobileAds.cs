@@ -29,14 +29,7 @@ namespace GoogleMobileAds.Api
 
 	public class AdSize
 	{
-		public AdSize(int width, int height)
-		{
-			Width = width;
-			Height = height;
-		}
-
-		public int Width { get; }
-		public int Height { get; }
+		public AdSize(int width, int height) { }
 	}
 
 	public class BannerView

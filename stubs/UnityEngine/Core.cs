@@ -286,7 +286,7 @@ namespace UnityEngine
 			set { localRotation = parentTransform == null ? value : Inverse(parentTransform.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public Vector3 lossyScale
 		{
@@ -297,13 +297,13 @@ namespace UnityEngine
 		static Vector3 Mul(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		static Vector3 Div(Vector3 a, Vector3 b) { return new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z); }
 
-		public Vector3 TransformPoint(Vector3 point)
+		internal Vector3 TransformPoint(Vector3 point)
 		{
 			Vector3 p = localPosition + localRotation * Mul(localScale, point);
 			return parentTransform == null ? p : parentTransform.TransformPoint(p);
 		}
 
-		public Vector3 InverseTransformPoint(Vector3 point)
+		internal Vector3 InverseTransformPoint(Vector3 point)
 		{
 			Vector3 p = parentTransform == null ? point : parentTransform.InverseTransformPoint(point);
 			return Div(Inverse(localRotation) * (p - localPosition), localScale);
@@ -374,7 +374,7 @@ namespace UnityEngine
 		internal static bool quitRequested;
 		static float fixedTimeAccumulator;
 
-		public static int FrameCount { get; private set; }
+		internal static int FrameCount { get; private set; }
 		public static bool Quit { get; private set; }
 
 		/// <summary>Receives every Debug.Log line and error; the player prints them.</summary>

@@ -53,7 +53,6 @@ namespace UnityEngine
 		public float z;
 
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
 
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
@@ -75,8 +74,6 @@ namespace UnityEngine
 
 		public void Normalize() { this = normalized; }
 		public void Set(float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
-
-		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 
 		/// <summary>Linear interpolation with t clamped to [0, 1].</summary>
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
@@ -266,13 +263,12 @@ namespace UnityEngine
 
 		public Vector2 position { get { return new Vector2(x, y); } set { x = value.x; y = value.y; } }
 		public Vector2 size { get { return new Vector2(width, height); } set { width = value.x; height = value.y; } }
-		public Vector2 center { get { return new Vector2(x + width / 2f, y + height / 2f); } set { x = value.x - width / 2f; y = value.y - height / 2f; } }
+		public Vector2 center { get { return new Vector2(x + width / 2f, y + height / 2f); } }
 
-		// Setting one edge keeps the opposite edge where it was.
-		public float xMin { get { return x; } set { float max = xMax; x = value; width = max - x; } }
-		public float yMin { get { return y; } set { float max = yMax; y = value; height = max - y; } }
-		public float xMax { get { return x + width; } set { width = value - x; } }
-		public float yMax { get { return y + height; } set { height = value - y; } }
+		public float xMin { get { return x; } }
+		public float yMin { get { return y; } }
+		public float xMax { get { return x + width; } }
+		public float yMax { get { return y + height; } }
 
 		/// <summary>True when the point lies inside; the min edges are inclusive, the max edges exclusive.</summary>
 		public bool Contains(Vector2 point)
@@ -293,11 +289,10 @@ namespace UnityEngine
 
 		public Bounds(Vector3 center, Vector3 size) { m_center = center; m_extents = size * 0.5f; }
 
-		public Vector3 center { get { return m_center; } set { m_center = value; } }
-		public Vector3 extents { get { return m_extents; } set { m_extents = value; } }
-		public Vector3 size { get { return m_extents * 2f; } set { m_extents = value * 0.5f; } }
+		public Vector3 center { get { return m_center; } }
+		public Vector3 extents { get { return m_extents; } }
+		public Vector3 size { get { return m_extents * 2f; } }
 		public Vector3 min { get { return m_center - m_extents; } }
-		public Vector3 max { get { return m_center + m_extents; } }
 
 		public override string ToString() { return "Center: " + m_center + ", Extents: " + m_extents; }
 	}

@@ -10,8 +10,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material materialValue;
-		Bounds boundsValue;
-		bool boundsSet;
 
 		public bool enabled { get; set; } = true;
 		public string sortingLayerName { get; set; } = "Default";
@@ -32,12 +30,8 @@ namespace UnityEngine
 			set { materialValue = value; materialIsOwn = false; }
 		}
 
-		/// <summary>World-space bounds: the value set, or else what the renderer computes from what it draws.</summary>
-		public Bounds bounds
-		{
-			get { return boundsSet ? boundsValue : ComputeBounds(); }
-			set { boundsValue = value; boundsSet = true; }
-		}
+		/// <summary>World-space bounds: what the renderer computes from what it draws.</summary>
+		public Bounds bounds { get { return ComputeBounds(); } }
 
 		internal virtual Bounds ComputeBounds()
 		{
@@ -264,15 +258,8 @@ namespace UnityEngine
 
 	public class Canvas : Behaviour
 	{
-		Rect pixelRectValue;
-		bool pixelRectSet;
-
-		/// <summary>The value set, or else the whole screen (a screen-space canvas).</summary>
-		public Rect pixelRect
-		{
-			get { return pixelRectSet ? pixelRectValue : new Rect(0f, 0f, Screen.width, Screen.height); }
-			set { pixelRectValue = value; pixelRectSet = true; }
-		}
+		/// <summary>The whole screen (a screen-space canvas).</summary>
+		public Rect pixelRect { get { return new Rect(0f, 0f, Screen.width, Screen.height); } }
 	}
 
 	public class CanvasGroup : Behaviour

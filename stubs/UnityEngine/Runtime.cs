@@ -14,7 +14,7 @@ namespace UnityEngine
 		/// <summary>The fixed game time of one frame (the player's frame step).</summary>
 		public static float frameStep = 1f / 30f;
 		public static float deltaTime { get; private set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float fixedDeltaTime { get; } = 0.02f;
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeScale { get; set; } = 1f;
@@ -72,14 +72,14 @@ namespace UnityEngine
 		}
 	}
 
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	public static class Screen
 	{
 		public static int width { get; private set; } = 720;
 		public static int height { get; private set; } = 1280;
-		public static float dpi { get; set; } = 320;
-		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+		public static float dpi { get; } = 320;
+		public static int sleepTimeout { get; set; }
 		public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
 	}
 

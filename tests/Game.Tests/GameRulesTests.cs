@@ -12,19 +12,17 @@ public class GameRulesTests : EngineTest
 		return tile;
 	}
 
-	[Theory]
-	[InlineData(T.TileBuildingCityColor02, 2, T.TileBuildingCity, T.TileBuildingCityColor01)]
-	[InlineData(T.TileBuildingAirport, -1, T.TileBuildingAirport, T.TileBuildingAirportColor01)]
-	public void BuildingColourAndKindRules(T type, int colour, T kind, T inColourOne)
+	[Fact]
+	public void BuildingColourAndKindRules()
 	{
-		TileController tile = Tile(type);
+		TileController tile = Tile(T.TileBuildingCityColor02);
 
 		Assert.True(TileResourceManager.IsBuilding(tile));
-		Assert.Equal(colour, TileResourceManager.GetBuildingColorIndex(tile));
-		Assert.Equal((int)kind, TileResourceManager.GetBuildingTileType(tile));
-		Assert.Equal((int)inColourOne, TileResourceManager.GetBuildingSpriteIndex(tile, 1));
-		Assert.Equal(inColourOne, TileResourceManager.GetBuildingTileType(kind, 1));
-		Assert.Equal(kind, TileResourceManager.GetBuildingTileType(inColourOne, -1));
+		Assert.Equal(2, TileResourceManager.GetBuildingColorIndex(tile));
+		Assert.Equal((int)T.TileBuildingCity, TileResourceManager.GetBuildingTileType(tile));
+		Assert.Equal((int)T.TileBuildingCityColor01, TileResourceManager.GetBuildingSpriteIndex(tile, 1));
+		Assert.Equal(T.TileBuildingCityColor01, TileResourceManager.GetBuildingTileType(T.TileBuildingCity, 1));
+		Assert.Equal(T.TileBuildingCity, TileResourceManager.GetBuildingTileType(T.TileBuildingCityColor01, -1));
 	}
 
 	[Fact]

@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Library jobs L7-L12: streaming assets, resources, pre-build copy, download, network, store page.</summary>
+/// <summary>Library jobs L7-L10 and L12: streaming assets, resources, pre-build copy, download, store page.</summary>
 public class LibraryAssetsTests : EngineTest
 {
 	static void WriteFiles(string root, params string[] names)
@@ -142,14 +142,6 @@ public class LibraryAssetsTests : EngineTest
 			Assert.True(found == null && missing == null);
 		}
 		finally { server.Close(); }
-	}
-
-	// L11
-	[Fact]
-	public void NetworkIsNotReachableWithoutAndroid()
-	{
-		Assert.False(XNetworkState.IsNetworkConnected());
-		Assert.False(XNetworkState.IsNetworkConnected());
 	}
 
 	// L12

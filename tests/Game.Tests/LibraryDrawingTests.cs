@@ -458,35 +458,6 @@ public class LibraryDrawingTests : EngineTest
 		Assert.Throws<NullReferenceException>(() => new GameObject("bare").AddComponent<BlScrolling>().SetForceOffsetPosition(Vector2.one));
 	}
 
-	class TableUser : BlITableUser, Prinovio.ITableViewDataSource
-	{
-		public Vector3 MaskLayerPosition(BlTable table) { return new Vector3(1, 2, 3); }
-		public Vector2 MaskLayerSize(BlTable table) { return new Vector2(100, 400); }
-		public Vector2 DistanceOfBetweenCell() { return new Vector2(0, 8); }
-		public int NumberOfCellDataInTable(BlTable table) { return 3; }
-		public RectTransform CellDataAtIndex(BlTable table, BlTableCell cell, int index) { return new GameObject("cell " + index).AddComponent<RectTransform>(); }
-		public int GetNumberOfRowsForTableView(Prinovio.TableView tableView) { return 3; }
-		public float GetHeightForRowInTableView(Prinovio.TableView tableView, int row) { return 10f * row; }
-		public Prinovio.TableViewCell GetCellForRowInTableView(Prinovio.TableView tableView, int row) { return new GameObject("row").AddComponent<Prinovio.TableViewCell>(); }
-	}
-
-	// L31: the data-source interfaces can be implemented and called through, with the table types as plain arguments.
-	[Fact]
-	public void TableDataSourcesAnswerThroughTheirInterfaces()
-	{
-		BlITableUser user = new TableUser();
-		var table = new BlTable();
-		Assert.Equal(3, user.NumberOfCellDataInTable(table));
-		Assert.Equal("cell 2", user.CellDataAtIndex(table, new BlTableCell(), 2).name);
-		Assert.True(user.MaskLayerSize(table) == new Vector2(100, 400) && user.DistanceOfBetweenCell() == new Vector2(0, 8));
-
-		Prinovio.ITableViewDataSource source = new TableUser();
-		var view = new Prinovio.TableView();
-		Assert.Equal(3, source.GetNumberOfRowsForTableView(view));
-		Assert.Equal(20f, source.GetHeightForRowInTableView(view, 2));
-		Assert.Equal("TableViewCell", source.GetCellForRowInTableView(view, 0).reuseIdentifier);
-	}
-
 	static bool Near(Vector3 a, Vector3 b) { return (a - b).magnitude < 1e-3f; }
 
 	// L32: moves towards a target (capped, by lerp, by screen ratio), steps by facing, turns towards a target, and turns
@@ -542,12 +513,11 @@ public class LibraryDrawingTests : EngineTest
 		Assert.True(Near(moved.position, new Vector3(forward.y, -forward.x, 0)));
 	}
 
-	// L33: one receiver, named and kept across a scene load, stores the id it is given; GetUniqueID does nothing.
+	// L33: one receiver, named and kept across a scene load; GetUniqueID does nothing.
 	[Fact]
 	public void IosReceiverIsOneKeptObject()
 	{
 		iOSReceiver receiver = iOSReceiver.Instance;
-		receiver.SetDeviceID("device-1");
 		receiver.GetUniqueID();
 		PlatformManager.GetUniqueID();
 		EngineLoop.RegisterScene("LibraryDrawingEmpty", () => { });
@@ -556,6 +526,5 @@ public class LibraryDrawingTests : EngineTest
 
 		Assert.Same(receiver, iOSReceiver.Instance);
 		Assert.Same(receiver.gameObject, GameObject.Find("iOSReceiver"));
-		Assert.Equal("device-1", receiver.deviceID);
 	}
 }

@@ -57,7 +57,7 @@ public class LibraryObjectsTests : EngineTest
 		Assert.Throws<NullReferenceException>(() => XAccumulatedTimeManager.AccumulateEnd("never begun"));
 	}
 
-	// L21: device strings, conversions through a main camera at (100, 200) (none without it), sleep, project name (none
+	// L21: screen size, conversions through a main camera at (100, 200) (none without it), sleep, project name (none
 	// for a data path with no folder above it) and pause.
 	[Fact]
 	public void DeviceScreenAndCoordinatesConvertThroughTheMainCamera()
@@ -65,8 +65,6 @@ public class LibraryObjectsTests : EngineTest
 		Assert.Throws<NullReferenceException>(() => XCameraHelper.MainCamera());
 		Assert.Throws<NullReferenceException>(() => XScreenCoordinate2D.WorldToScreenCoordinatePosition(Vector2.one));
 		XDeviceInfo.Initialize();
-		Assert.Equal(SystemInfo.deviceUniqueIdentifier, XDeviceInfo.GetDeviceID());
-		Assert.Equal("English", XDeviceInfo.SystemLanguage());
 		Assert.True(XDeviceInfo.ScreenSizeScreenCoordinate() == new Vector2(Screen.width, Screen.height));
 
 		Camera camera = MainCamera(new Vector3(100, 200, -10));

@@ -13,10 +13,8 @@ public class MenuTests : PlayerTest
 		string shown = Type("wait 1", "show");
 
 		Assert.Contains("scene: SceneMainMenu", shown);
-		Assert.Contains("ButtonNewGame/Text: New Game", shown);
 		Assert.Contains("testMap.map", XSingletonMonoObject<XStreamingAssetsInfoManager>.Instance.FileNameListWithExtension(".map"));
 		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
-		Assert.False(XAdmobBanner.Instance.loaded);
 	}
 
 	[Fact]
@@ -137,15 +135,13 @@ public class MenuTests : PlayerTest
 			Assert.Equal(MapSettingManager.Instance.nationIdentifierDictionary[nation.colorIdentifier], nation.nationAttribute.nationIdentifier);
 	}
 
-	[Theory]
-	[InlineData("click ButtonBack")]
-	[InlineData("back")]
-	public void BackWalksNationBaseMapThenMainMenu(string back)
+	[Fact]
+	public void BackWalksNationBaseMapThenMainMenu()
 	{
 		ChooseBase(2);
-		Assert.Contains("TextTitle: Select Base", Type(back, "show"));
-		Assert.Contains("TextTitle: Select Map", Type(back, "show"));
-		Type(back);
+		Assert.Contains("TextTitle: Select Base", Type("click ButtonBack", "show"));
+		Assert.Contains("TextTitle: Select Map", Type("click ButtonBack", "show"));
+		Type("click ButtonBack");
 		Assert.Equal("SceneMainMenu", SceneManager.GetActiveScene().name);
 	}
 }

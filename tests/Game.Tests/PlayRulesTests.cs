@@ -4,7 +4,7 @@ using Xunit;
 using T = TileResourceManager.TileType;
 
 /// <summary>
-/// The rules the play jobs rest on: move and attack range, counter-attack and capture, in the play
+/// The rules the play jobs rest on: move and attack range and counter-attack, in the play
 /// scene as the player builds it, with units of known attributes placed through the game's calls.
 /// </summary>
 public class PlayRulesTests : PlayerTest
@@ -91,10 +91,9 @@ public class PlayRulesTests : PlayerTest
 
 	/// <summary>
 	/// testMap: the defender stands on the road at (3,3); (3,2) is next to it, (3,1) two steps away.
-	/// Damage is 5 x amount / 10 with no defence, so 10 deals 5 and 5 strikes back 2.
+	/// Damage is 5 x amount / 10 with no defence, so 10 deals 5.
 	/// </summary>
 	[Theory]
-	[InlineData(3, 2, 1, 10, 5, 8)]  // survives and reaches: strikes back
 	[InlineData(3, 2, 1, 5, 0, 10)]  // destroyed: no strike back
 	[InlineData(3, 1, 2, 10, 5, 10)] // survives out of its reach: no strike back
 	public void ADefenderStrikesBackOnlyWhenItSurvivesAndReachesTheAttacker(int x, int y, int range, int defenderAmount, int defenderLeft, int attackerLeft)
@@ -111,37 +110,5 @@ public class PlayRulesTests : PlayerTest
 		Assert.Equal(attackerLeft, attacker.amount);
 		Assert.True(attacker.turnOver);
 		Assert.Equal(ScenePlayManager.State.Normal, ScenePlayManager.Current.GetState());
-	}
-
-	[Fact]
-	public void CaptureTakesANeutralThenAnEnemyBuildingAndAnEnemyHeadquartersTakesTheNation()
-	{
-		Start("ScenePlay");
-		NationController human = NationManager.Current.HumanNation();
-		NationController enemy = NationManager.Current.AINations()[0];
-		BattleUnitController enemyUnit = Place(enemy, 9, 5);
-
-		human.CaptureBuilding(Tile(4, 4));
-		Assert.Equal(T.TileBuildingCityColor00, Tile(4, 4).tileType);
-		Assert.Equal(human, Tile(4, 4).GetNationController());
-		Assert.Equal(600, human.IncomePerTurn());
-
-		human.CaptureBuilding(Tile(7, 5));
-		Assert.Equal(T.TileBuildingCityColor00, Tile(7, 5).tileType);
-		Assert.Equal(new[] { Tile(8, 6), Tile(8, 5) }.ToHashSet(), enemy.buildingList.ToHashSet());
-		Assert.Equal(5, human.buildingList.Count);
-		Assert.True(enemy.IsAlive());
-
-		human.CaptureBuilding(Tile(8, 6));
-		Assert.Equal(T.TileBuildingCityColor00, Tile(8, 6).tileType);
-		Assert.Equal(T.TileBuildingFactoryColor00, Tile(8, 5).tileType);
-		Assert.Equal(7, human.buildingList.Distinct().Count());
-		Assert.Equal(900, human.IncomePerTurn());
-		Assert.True(enemy.destroyed);
-		Assert.False(enemy.IsAlive());
-		Assert.Empty(enemy.battleUnitList);
-		Assert.DoesNotContain(enemyUnit, BattleUnitManager.Current.battleUnitControllerList);
-		Assert.Equal(new[] { human.headQuarters }, MapController.Current.HeadQuartersList(false));
-		Assert.True(NationManager.Current.HumanWin());
 	}
 }

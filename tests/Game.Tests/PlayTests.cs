@@ -185,8 +185,10 @@ public class PlayTests : PlayerTest
 		NationController second = NationManager.Current.GetNationControllerWithColor(2);
 
 		Place(Human, 3, 1);
+		int income = Human.IncomePerTurn();
 		Assert.Contains("Button2/Text: Capture", Type("tile 3 1", "show"));
 		string neutral = Type("click Button2", "show");
+		Assert.True(Human.IncomePerTurn() > income);
 		Assert.Contains("CaptureInfoCard/Text: You have captured the enemy building!", neutral);
 		Assert.Contains("Ci0 0:10x", neutral);
 		Assert.DoesNotContain("CaptureInfoCard", Type("wait 2.1", "show"));
@@ -204,6 +206,8 @@ public class PlayTests : PlayerTest
 		Assert.Contains("CaptureInfoCard/Text: You have destroyed " + first.nationAttribute.nationName + "!", destroyed);
 		Assert.Contains("Ci0 0:10x  Ci0", destroyed);
 		Assert.True(first.destroyed);
+		Assert.False(first.IsAlive());
+		Assert.Empty(first.battleUnitList);
 		Assert.DoesNotContain(firstUnit, BattleUnitManager.Current.battleUnitControllerList);
 		Assert.Equal(3, second.buildingList.Count);
 
@@ -211,6 +215,8 @@ public class PlayTests : PlayerTest
 		string victory = Type("wait 2.1", "tile 6 8", "click Button2", "wait 3", "show");
 		Assert.Contains("CaptureInfoCard/Text: Congratulations! | You Win!", victory);
 		Assert.Contains("Fa0        Ci0 0:10x  Ci0", victory);
+		Assert.Equal(new[] { Human.headQuarters }, MapController.Current.HeadQuartersList(false));
+		Assert.True(NationManager.Current.HumanWin());
 		Assert.Equal("scene: SceneMainMenu", Type("click CaptureInfoCard", "show").Split('\n')[0]);
 	}
 }

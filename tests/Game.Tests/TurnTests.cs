@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -35,13 +36,25 @@ public class TurnTests : PlayerTest
 
 	static string Point(Vector2 p) { return string.Format(CultureInfo.InvariantCulture, "{0} {1}", p.x, p.y); }
 
+	class Listener : IAIManager
+	{
+		public int finished;
+		public void AIManagerFinished() { finished++; }
+	}
+
 	[Fact]
 	public void G16_TurnOverStepsBackFromASelectionElseSavesPlaysTheAIThenReadiesTheHuman()
 	{
 		Start("ScenePlay");
 		Type("tile 1 1", "click Button1");
 		BattleUnitController own = Tile(1, 1).GetBattleUnitController();
-		BattleUnitController mover = Place(Enemy, 6, 6);
+		// Both sides get the human's infantry, so the attack scores above 0 whatever nations were drawn.
+		BattleUnitController defender = Place(Human, 3, 2);
+		TileController next = Tile(3, 2).linkedTileControllerList.First(t => t.tilePosition.y == 3);
+		BattleUnitController attacker = Place(Enemy, next.tilePosition.x, next.tilePosition.y, Human.nationAttribute);
+		BattleUnitController captor = Place(Enemy, 7, 0, Human.nationAttribute);
+		var listener = new Listener();
+		AIManager.Current.RegisterEventListener(listener);
 		int funds = Human.funds, income = Human.IncomePerTurn();
 		int enemyFunds = Enemy.funds, enemyIncome = Enemy.IncomePerTurn();
 		string save = Path.Combine(dataFolder, "AutoSave.dat");
@@ -63,22 +76,47 @@ public class TurnTests : PlayerTest
 		Assert.Contains("ButtonTurnOver/Text: Turn Over", back);
 		Assert.Contains("Fund: " + (funds + income) + "(+" + Human.IncomePerTurn() + ")", back);
 		Assert.False(own.turnOver);
-		Assert.NotEqual(6, mover.tilePosition.y);
-		int spent = Enemy.battleUnitList.Where(u => u != mover).Sum(u => u.attribute.price);
-		Assert.True(spent > 0);
-		Assert.Equal(enemyFunds + enemyIncome - spent, Enemy.funds);
+		Assert.Equal(1, listener.finished);
+		Assert.InRange(defender.amount, 1, 9);
+		Assert.InRange(attacker.amount, 1, 9);
+		Assert.Same(captor, Tile(8, 0).GetBattleUnitController());
+		Assert.Contains(Tile(8, 0), Enemy.buildingList);
+		Assert.Equal(TileResourceManager.TileType.TileBuildingCityColor01, Tile(8, 0).tileType);
+		List<BattleUnitController> produced = Enemy.battleUnitList.Where(u => u != attacker && u != captor).ToList();
+		Assert.NotEmpty(produced);
+		Assert.All(produced, u => Assert.Contains(u.TileController(), Enemy.buildingList));
+		Assert.Equal(enemyFunds + enemyIncome - produced.Sum(u => u.attribute.price), Enemy.funds);
+		Assert.All(Enemy.battleUnitList, u => Assert.True(u.turnOver));
+	}
+
+	/// <summary>Nations, their funds and buildings, the units and the tiles, as text.</summary>
+	static List<string> State()
+	{
+		var state = NationManager.Current.nationControllerList.Select(n => string.Join(" ", n.nationIdentifier, n.nationAttribute.nationIdentifier,
+			n.player, n.colorIdentifier, n.destroyed, n.funds, n.headQuarters.tileIdentifier, string.Join(",", n.buildingList.Select(b => b.tileIdentifier).OrderBy(i => i)))).ToList();
+		state.AddRange(BattleUnitManager.Current.battleUnitControllerList.Select(u => string.Join(" ", u.nationIdentifier, u.attribute.identifier,
+			u.amount, u.turnOver, u.tilePosition.x, u.tilePosition.y)).OrderBy(s => s));
+		for (int y = 0; y < 8; y++) state.Add(string.Join(" ", Enumerable.Range(0, 10).Select(x => Tile(x, y).tileType)));
+		return state;
 	}
 
 	[Fact]
 	public void G3_ContinueRestoresTheMapCameraNationsAndUnitsOfTheTurnOverSave()
 	{
 		Start("ScenePlay");
+		Enemy.CaptureBuilding(Tile(0, 1));
+		Enemy.funds = 1234;
+		Place(Human, 3, 2).UpdateAmount(4);
+		Place(Enemy, 0, 1).SetTurnOverState(true);
 		string saved = Type("tile 1 1", "click Button1", "drag 400 300 300 250", "show");
+		List<string> state = State();
 		Type("click ButtonTurnOver", "wait 10");
 		Assert.NotEqual(saved, Type("show"));
+		Assert.NotEqual(state, State());
 
 		string continued = Type("click ButtonOption", "click ButtonYes", "wait 1", "click ButtonContinue", "wait 1", "show");
 		Assert.Equal(saved, continued);
+		Assert.Equal(state, State());
 		Assert.Contains("map on screen: (-100,376)-(620,804)", continued);
 	}
 
