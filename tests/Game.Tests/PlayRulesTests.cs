@@ -9,8 +9,6 @@ using T = TileResourceManager.TileType;
 /// </summary>
 public class PlayRulesTests : PlayerTest
 {
-	static TileController Tile(int x, int y) { return MapController.Current.GetTile(x, y); }
-
 	/// <summary>Infantry-like: 3 mobility, grass 1, forest 2, mountain 3, water impassable; attack 5 on every type.</summary>
 	static BattleUnitAttribute Attribute(int attackRange)
 	{
@@ -53,10 +51,9 @@ public class PlayRulesTests : PlayerTest
 	{
 		Start("ScenePlay");
 		SmallMap();
-		NationController human = NationManager.Current.HumanNation();
-		BattleUnitController unit = Place(human, 2, 2);
-		Place(human, 3, 2);
-		Place(NationManager.Current.AINations()[0], 2, 4);
+		BattleUnitController unit = Place(Human, 2, 2);
+		Place(Human, 3, 2);
+		Place(Enemy, 2, 4);
 
 		List<TileController> reach = XSingleton<BattleUnitMovePossibleTileFinder>.Instance.FindTileMovePossible(unit, false, false);
 
@@ -73,9 +70,8 @@ public class PlayRulesTests : PlayerTest
 	{
 		Start("ScenePlay");
 		SmallMap();
-		NationController human = NationManager.Current.HumanNation();
-		BattleUnitController near = Place(human, 2, 2);
-		BattleUnitController far = Place(human, 3, 2, 2);
+		BattleUnitController near = Place(Human, 2, 2);
+		BattleUnitController far = Place(Human, 3, 2, 2);
 		var finder = XSingleton<BattleUnitAttackPossibleTileFinder>.Instance;
 
 		Assert.Equal(new HashSet<(int, int)> { (1, 2), (3, 2), (1, 1), (2, 1), (1, 3), (2, 3) }, Positions(finder.FindTileAttackPossible(near)));
@@ -99,8 +95,8 @@ public class PlayRulesTests : PlayerTest
 	public void ADefenderStrikesBackOnlyWhenItSurvivesAndReachesTheAttacker(int x, int y, int range, int defenderAmount, int defenderLeft, int attackerLeft)
 	{
 		Start("ScenePlay");
-		BattleUnitController attacker = Place(NationManager.Current.HumanNation(), x, y, range);
-		BattleUnitController defender = Place(NationManager.Current.AINations()[0], 3, 3);
+		BattleUnitController attacker = Place(Human, x, y, range);
+		BattleUnitController defender = Place(Enemy, 3, 3);
 		defender.UpdateAmount(defenderAmount);
 
 		Type("tile " + x + " " + y, "tile 3 3", "wait 3");

@@ -10,10 +10,6 @@ using Xunit;
 /// </summary>
 public class PlayTests : PlayerTest
 {
-	static TileController Tile(int x, int y) { return MapController.Current.GetTile(x, y); }
-	static NationController Human { get { return NationManager.Current.HumanNation(); } }
-	static NationController Enemy { get { return NationManager.Current.AINations()[0]; } }
-
 	/// <summary>A ready unit of the nation's first attribute of that type, without paying for it.</summary>
 	static BattleUnitController Place(NationController nation, int x, int y, BattleUnitAttribute.Type type = BattleUnitAttribute.Type.Infantry)
 	{

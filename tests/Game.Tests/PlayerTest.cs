@@ -13,6 +13,10 @@ public abstract class PlayerTest : EngineTest
 		Player.Start(scene, UnityEngine.Application.persistentDataPath);
 	}
 
+	protected static TileController Tile(int x, int y) { return MapController.Current.GetTile(x, y); }
+	protected static NationController Human { get { return NationManager.Current.HumanNation(); } }
+	protected static NationController Enemy { get { return NationManager.Current.AINations()[0]; } }
+
 	protected static string Type(params string[] commands)
 	{
 		var output = new StringWriter();

@@ -14,12 +14,8 @@ using Xunit;
 /// </summary>
 public class TurnTests : PlayerTest
 {
-	internal static TileController Tile(int x, int y) { return MapController.Current.GetTile(x, y); }
-	internal static NationController Human { get { return NationManager.Current.HumanNation(); } }
-	internal static NationController Enemy { get { return NationManager.Current.AINations()[0]; } }
-
 	/// <summary>A ready unit that can capture, of the given nation's data, produced free of charge.</summary>
-	internal static BattleUnitController Place(NationController nation, int x, int y, NationAttibute data = null)
+	static BattleUnitController Place(NationController nation, int x, int y, NationAttibute data = null)
 	{
 		BattleUnitAttribute attribute = (data ?? nation.nationAttribute).battleUnitAttrubutes.First(a => a.captureBuilding);
 		BattleUnitController unit = nation.ProduceBattleUnit(Tile(x, y), attribute, false);
@@ -27,7 +23,7 @@ public class TurnTests : PlayerTest
 		return unit;
 	}
 
-	internal static Vector2 Centre(RectTransform rt)
+	static Vector2 Centre(RectTransform rt)
 	{
 		var corners = new Vector3[4];
 		rt.GetWorldCorners(corners);
