@@ -268,11 +268,12 @@ public class BattleUnitController : XMonoObject, IXMemoryStream
 		case State.Damage:
 			runTime += Time.deltaTime;
 
-			// The result is always 4 or 5, so the clamp sets the frame to 3 every time.
+			// The result is always 4 or 5, the damage frames, so the clamp only guards against later
+			// edits.
 			int colorFrac = (int)(runTime / 1.0f) % 2 + 4;
-			if( colorFrac > 3 )
+			if( colorFrac > 5 )
 			{
-				colorFrac = 3;
+				colorFrac = 5;
 			}
             unitImage.sprite = BattleUnitResourceManager.Current.GetSprite(this.graphicColorIdentifier, graphicUnitIdentifier, colorFrac);
 

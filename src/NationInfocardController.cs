@@ -112,7 +112,7 @@ public class NationInfocardController : XMonoObject
 
         // Sizing reads the first button, so this throws if the list has never held a button. The
         // 1.1 factor leaves a 10% gap that matches the button spacing below.
-        contentreRctTransform.sizeDelta = XVector2Helper.Create(battleUnitButtonRectTransformList[0].sizeDelta.x * battleUnitButtonRectTransformList.Count * 1.1f, battleUnitButtonRectTransformList[0].sizeDelta.y);
+        contentreRctTransform.sizeDelta = XVector2Helper.Create(battleUnitButtonRectTransformList[0].sizeDelta.x * nationBattleUnitList.Count * 1.1f, battleUnitButtonRectTransformList[0].sizeDelta.y);
         contentreRctTransform.anchoredPosition = XVector2Helper.Create(contentreRctTransform.anchoredPosition.x, 0.0f);
 
         for (int i = 0; i < battleUnitButtonRectTransformList.Count; ++i)

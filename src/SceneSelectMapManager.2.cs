@@ -333,7 +333,7 @@ public class SceneSelectMapManager : XMonoObject, IMapController {
 
       rowNumber++;
 
-      nationListScrollRect.content.sizeDelta = XVector2Helper.Create(mapNameScrollRect.content.sizeDelta.x, rowNumber * clone.GetComponent<RectTransform>().sizeDelta.y);
+      nationListScrollRect.content.sizeDelta = XVector2Helper.Create(nationListScrollRect.content.sizeDelta.x, rowNumber * clone.GetComponent<RectTransform>().sizeDelta.y);
     }
   }
 

@@ -120,7 +120,7 @@ public class XAStar : XSingletonMonoObject<XAStar>
 		begin.iNode = iNodeBegin;
 		begin.Cost_G = 0;
 		// The start has no heuristic, so its F is 0. It enters the result only if reached again
-		// with F below 0.
+		// with G below 0.
 		begin.Cost_F = begin.Cost_G;
 		begin.parent = null;
 
@@ -153,9 +153,9 @@ public class XAStar : XSingletonMonoObject<XAStar>
 				{
 					next = nodeDictionaryTotal[n];
 
-					// A known node is updated only on a strictly lower F, so equal-cost routes do
-					// not reopen it.
-					if (newCost_F >= next.Cost_F)			// F 값이 더 좋지 않으면 
+					// A known node is updated only on a strictly lower G, the cost the budget
+					// counts, so equal-cost routes do not reopen it.
+					if (newCost_G >= next.Cost_G)			// G 값이 더 좋지 않으면 
 						continue;							// 분기를 끊는다.
 				}
 				else

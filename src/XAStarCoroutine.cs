@@ -152,8 +152,8 @@ public class XAStarCoroutine : XSingletonMonoObject<XAStarCoroutine> {
 										if(nodeDictionaryTotal.ContainsKey(iNodeLinked)) {
 											nodeLinked = nodeDictionaryTotal[iNodeLinked];
 
-											// Complete cost is higher
-											if(newCostF >= nodeLinked.Cost_F) {
+											// Cost so far is not lower
+											if(newCostG >= nodeLinked.Cost_G) {
 												continue;
 											}
 										}

@@ -74,6 +74,11 @@ public class XAdmobInterstitial : XSingleton<XAdmobInterstitial> {
     private void InitializeAd()
     {
         interstitialAd = new InterstitialAd(interstitialIdentifier);
+        interstitialAd.OnAdLoaded += HandleAdLoaded;
+        interstitialAd.OnAdFailedToLoad += HandleAdFailedToLoad;
+        interstitialAd.OnAdOpening += HandleAdOpened;
+        interstitialAd.OnAdClosed += HandleAdClosed;
+        interstitialAd.OnAdLeavingApplication += HandleAdLeftApplication;
         interstitialRequest = new AdRequest.Builder().Build();
     }
 

@@ -55,11 +55,11 @@ public class XCanvasImageController : MonoBehaviour {
     /// Negating the X scale mirrors the image. Calling it twice restores it.
     /// </summary>
     public void     FlipHorizontal() {
-                        image.transform.localScale = XVector2Helper.Create(image.transform.localScale.x * -1, image.transform.localScale.y);
+                        image.transform.localScale = XVector3Helper.Create(image.transform.localScale.x * -1, image.transform.localScale.y, image.transform.localScale.z);
                     }
 
     public void     FlipVertical() {
-                        image.transform.localScale = XVector2Helper.Create(image.transform.localScale.x, image.transform.localScale.y * -1);
+                        image.transform.localScale = XVector3Helper.Create(image.transform.localScale.x, image.transform.localScale.y * -1, image.transform.localScale.z);
                     }
 
 	public void		InteractUserInput(bool interactable) {

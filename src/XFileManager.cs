@@ -53,9 +53,14 @@ public class XFileManager
 
         FileStream fileStream = FileStream_Open(fullPath);
 
-        fileStream.Write(bytes, offset, count);
-
-        FileStream_Close(fileStream);
+        try
+        {
+            fileStream.Write(bytes, offset, count);
+        }
+        finally
+        {
+            FileStream_Close(fileStream);
+        }
     }
 
     public static string AssetFileFullPath( string fileName )

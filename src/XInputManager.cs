@@ -196,32 +196,32 @@ public class XInputControllerTouch : XInputController
                     case TouchPhase.Moved:
                         if (!inputUnit.Valid() || inputUnit.RecordCurrent().state == XInputUnit.State.Canceled || inputUnit.RecordCurrent().state == XInputUnit.State.Released)
                         {
-                            inputUnit.Add(XInputUnit.State.Pressed, touch.position, time);
                             inputUnit.Reset();
+                            inputUnit.Add(XInputUnit.State.Pressed, touch.position, time);
                         }
                         inputUnit.Add(XInputUnit.State.Moved, touch.position, time);
                         break;
                     case TouchPhase.Stationary:
                         if (!inputUnit.Valid() || inputUnit.RecordCurrent().state == XInputUnit.State.Canceled || inputUnit.RecordCurrent().state == XInputUnit.State.Released)
                         {
-                            inputUnit.Add(XInputUnit.State.Pressed, touch.position, time);
                             inputUnit.Reset();
+                            inputUnit.Add(XInputUnit.State.Pressed, touch.position, time);
                         }
                         inputUnit.Add(XInputUnit.State.HeldDown, touch.position, time);
                         break;
                     case TouchPhase.Canceled:
                         if (!inputUnit.Valid() || inputUnit.RecordCurrent().state == XInputUnit.State.Canceled || inputUnit.RecordCurrent().state == XInputUnit.State.Released)
                         {
-                            inputUnit.Add(XInputUnit.State.Pressed, touch.position, time);
                             inputUnit.Reset();
+                            inputUnit.Add(XInputUnit.State.Pressed, touch.position, time);
                         }
                         inputUnit.Add(XInputUnit.State.Canceled, touch.position, time);
                         break;
                     case TouchPhase.Ended:
                         if (!inputUnit.Valid() || inputUnit.RecordCurrent().state == XInputUnit.State.Canceled || inputUnit.RecordCurrent().state == XInputUnit.State.Released)
                         {
-                            inputUnit.Add(XInputUnit.State.Pressed, touch.position, time);
                             inputUnit.Reset();
+                            inputUnit.Add(XInputUnit.State.Pressed, touch.position, time);
                         }
                         inputUnit.Add(XInputUnit.State.Released, touch.position, time);
                         break;

@@ -39,6 +39,7 @@ public class XLineRendererManager : XSingleton<XLineRendererManager>
     /// </summary>
     public void Clear(XLineRenderer lineRenderer)
     {
+        this.lineRendererList.Remove(lineRenderer);
         lineRenderer.Destroy();
     }
     #endregion

@@ -25,6 +25,8 @@ public class XMonoObjectManager : XSingleton<XMonoObjectManager>
     {
        CheckValid();
        objectList.AddIfDoesNotContain(XMonoObject);
+       XMonoObject.UpdateValid(updateValid);
+       XMonoObject.TouchValid(touchValid);
     }
 
     public void Unregister(XMonoObject XMonoObject)

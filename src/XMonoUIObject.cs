@@ -18,7 +18,6 @@ public class XMonoUIObject : XMonoObject
         }
 
         this.rectTransform.anchoredPosition = XVector2Helper.Create(0f);
-        // Z scale is set to 0 when a Vector2 is given.
-        this.rectTransform.localScale = XVector2Helper.Create(1f);
+        this.rectTransform.localScale = XVector3Helper.Create(1, 1, 1);
     }
 }

@@ -48,7 +48,7 @@ public class XPreBuildFileCopy
         // visited, even when bRecursive is false.
         queueDirectoryInfo.Enqueue(directoryInfo);
         //字符串操作定值
-        int offset = directoryInfo.FullName.IndexOf("Assets/");
+        int offset = directoryInfo.FullName.Replace('\\', '/').IndexOf("Assets/");
         offset += "Assets/".Length;
 
         StringBuilder stringBuilder = new StringBuilder();

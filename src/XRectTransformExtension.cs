@@ -58,8 +58,9 @@ public static class XRectTransformExtension
     {
         Rect rect0 = RectScreenCoordinate(thisTransform);
         Rect rect = RectScreenCoordinate(testTransform);
-        // Testing only the two opposite corners is enough because both rects are axis-aligned.
-        if (rect0.Contains(XRectExtension.LeftBottom(rect)) && rect0.Contains(XRectExtension.RightTop(rect)))
+        // Both rects are axis-aligned, so the left-bottom corner and the right and top edges
+        // decide; an edge lying on this rect's edge is inside.
+        if (rect0.Contains(XRectExtension.LeftBottom(rect)) && rect.xMax <= rect0.xMax && rect.yMax <= rect0.yMax)
         { return true; }
         else { return false; }
     }

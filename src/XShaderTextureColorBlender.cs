@@ -20,9 +20,9 @@ public class XShaderTextureColorBlender
 
     public static void SetMaterial(Image image)
     {
-        // Reading image.material after the assignment returns the shared asset, so these defaults
-        // change it for all users.
-        image.material = GetMaterial();
+        // An image's material is not copied on access, so each image gets its own copy here and
+        // its colour and opacity stay its own.
+        image.material = new Material(GetMaterial());
         SetBlendingColor(image.material, 1, 1, 1, 0);
         SetOpacity(image.material, 1);
     }

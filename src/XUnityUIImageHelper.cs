@@ -15,10 +15,10 @@ public static class XUnityUIImageHelper
     /// <returns>Return a position in world coordinate.</returns>
     public static Vector2 PositionWorldCoordinate(Transform transformOfImageGameObject)
     {
-        // Shifts by the sprite's half extents, right and down, from the transform position.
+        // Shifts by the sprite's half extents, left and down, from the transform position.
         Vector3 positionWorldCoordinate = transformOfImageGameObject.position.ToVector2().ToWorldCoordinatePosition();
         var imageValue = transformOfImageGameObject.GetComponent<UnityEngine.UI.Image>();
-        positionWorldCoordinate.x += imageValue.sprite.bounds.extents.x;
+        positionWorldCoordinate.x -= imageValue.sprite.bounds.extents.x;
         positionWorldCoordinate.y -= imageValue.sprite.bounds.extents.y;
         return positionWorldCoordinate;
     }

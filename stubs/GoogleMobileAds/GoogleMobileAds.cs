@@ -64,7 +64,15 @@ namespace GoogleMobileAds.Api
 		{
 		}
 
-		// No ad network: nothing is loaded (the game subscribes to no interstitial events).
+		// No ad network: a request never ends, so none of these events is ever raised.
+#pragma warning disable CS0067
+		public event EventHandler<EventArgs> OnAdLoaded;
+		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+		public event EventHandler<EventArgs> OnAdOpening;
+		public event EventHandler<EventArgs> OnAdClosed;
+		public event EventHandler<EventArgs> OnAdLeavingApplication;
+#pragma warning restore CS0067
+
 		public void LoadAd(AdRequest request)
 		{
 		}

@@ -114,6 +114,22 @@ public class LibraryAdsAndPathTests : EngineTest
 		Assert.Equal((5f, 5f), (path.cost, board.path.cost));
 	}
 
+	// The reachable set keeps each node's lowest cost, even when that route's step has the larger heuristic.
+	[Fact]
+	public void ReachableSetsKeepTheCheapestCostWhateverTheHeuristic()
+	{
+		var board = new Board(5, 1);
+		var far = new Cell(9, 9);
+		board.cells[0, 0].links.Add(far);
+		far.links.Add(board.cells[3, 0]);
+
+		List<Cell> reached = XAStar.Instance.FindNodeListMovePossible<Cell>(board, board.cells[0, 0], 3);
+		XAStarCoroutine.Instance.FindNodeListMovePossible(board, board.cells[0, 0], 1f, 3);
+		Frames(1);
+
+		Assert.Equal(("1,0 2,0 3,0 4,0 9,9", "1,0 2,0 3,0 4,0 9,9"), (SortedNames(reached), SortedNames(board.reached)));
+	}
+
 	[Theory]
 	[InlineData(true, 0)]
 	[InlineData(false, 6)]

@@ -156,9 +156,11 @@ public class LibraryDrawingTests : EngineTest
 		Assert.Equal(0.75f, first.material.GetFloat("_OpacityForTexture"));
 		Assert.Equal(new Color(1, 1, 1, 0), XShaderTextureColorBlender.GetBlendingColor(second));
 		var image = new GameObject("image").AddComponent<Image>();
+		var otherImage = new GameObject("other image").AddComponent<Image>();
 		XShaderTextureColorBlender.SetMaterial(image);
+		XShaderTextureColorBlender.SetMaterial(otherImage);
 		XShaderTextureColorBlender.SetOpacity(image, 0.3f);
-		Assert.Equal(0.3f, image.material.GetFloat("_Opacity"));
+		Assert.Equal((0.3f, 1f), (image.material.GetFloat("_Opacity"), otherImage.material.GetFloat("_Opacity")));
 
 		var group = new GameObject("group").AddComponent<XUnityUICanvasGroup>();
 		group.Alpha(0.4f);
@@ -175,7 +177,7 @@ public class LibraryDrawingTests : EngineTest
 		MainCamera(new Vector3(Screen.width / 2f, Screen.height / 2f, -10));
 		image.sprite = Sprite.Create("u", 100, 50);
 		image.transform.position = new Vector3(360, 640, 0);
-		Assert.True(XUnityUIImageHelper.PositionWorldCoordinate(image.transform) == new Vector2(360.5f, 639.75f));
+		Assert.True(XUnityUIImageHelper.PositionWorldCoordinate(image.transform) == new Vector2(359.5f, 639.75f));
 	}
 
 	static BlParticleSystem ParticleSystem(int limit, float duration)

@@ -122,11 +122,13 @@ public class LibraryObjectsTests : EngineTest
 
 		XMonoObjectManager.Instance.UpdateValid(false);
 		Assert.False(animator.enabled || !body.isKinematic || !particles.isPaused);
+		var late = new GameObject("late").AddComponent<Probe>();
 		Input.SetKeyDown(KeyCode.Escape);
 		Frames(1);
 		XMonoObjectManager.Instance.UpdateValid(true);
 		XMonoObjectManager.Instance.UpdateValid(true);
 		Assert.True(animator.enabled && !body.isKinematic && particles.isPlaying);
+		Assert.Equal(new[] { "pause", "back", "resume" }, late.calls);
 
 		Assert.Same(grandChild, probe.FindChild("deep"));
 		Assert.Null(probe.FindChild("missing"));
@@ -298,6 +300,9 @@ public class LibraryObjectsTests : EngineTest
 		Frames(1);
 		Assert.True(manager.Valid(XInputUnit.State.Released));
 		Assert.Single(manager.ValidUnitList());
+		Input.SetTouches(Finger(0, TouchPhase.Moved, 40, 10));
+		Frames(1);
+		Assert.Equal("Pressed,Moved", Records(manager.ValidUnitList().Single()));
 
 		EngineLoop.Reset();
 		new GameObject("events").AddComponent<EventSystem>().gameObject.AddComponent<StandaloneInputModule>();
@@ -338,6 +343,8 @@ public class LibraryObjectsTests : EngineTest
 		RectTransform boxRect = XRectTransformHelper.RectTransform(box.transform);
 		Assert.True(boxRect.parent == canvas && boxRect.anchoredPosition == Vector2.zero && boxRect.localScale.x == 1);
 		boxRect.sizeDelta = new Vector2(20, 20);
+		Assert.True(canvas.Contains(boxRect));
+		boxRect.sizeDelta = canvas.sizeDelta;
 		Assert.True(canvas.Contains(boxRect));
 		boxRect.SetPivotLeftBottom();
 		Assert.True(boxRect.pivot == Vector2.zero);
