@@ -122,7 +122,7 @@ public class BattleUnitController : XMonoObject, IXMemoryStream
         // Units start turned over, shown in the idle frame, until something clears the flag.
         SetTurnOverState(true);
 
-        aiController = gameObject.AddComponent<AIBattleUnitController>() as AIBattleUnitController;
+        aiController = gameObject.AddComponent<AIBattleUnitController>();
         aiController.battleUnitController = this;
     }
 
@@ -245,10 +245,10 @@ public class BattleUnitController : XMonoObject, IXMemoryStream
 			// about half a real second.
 			runTime += Time.deltaTime;
 			// The result is always 2 or 3, so the clamp only guards against later edits.
-			int damageGraphicStep = (int)(runTime / 1.0f) % 2 + 2;
-			if( damageGraphicStep > 3 )
+			int attackFrameStep = (int)(runTime / 1.0f) % 2 + 2;
+			if( attackFrameStep > 3 )
 			{
-				damageGraphicStep = 3;
+				attackFrameStep = 3;
 			}
 
 			if( runTime >= 1.0f )
@@ -263,19 +263,19 @@ public class BattleUnitController : XMonoObject, IXMemoryStream
                 }
             }
 
-			unitImage.sprite = BattleUnitResourceManager.Current.GetSprite(this.graphicColorIdentifier, graphicUnitIdentifier, damageGraphicStep);
+			unitImage.sprite = BattleUnitResourceManager.Current.GetSprite(this.graphicColorIdentifier, graphicUnitIdentifier, attackFrameStep);
 			break;
 		case State.Damage:
 			runTime += Time.deltaTime;
 
 			// The result is always 4 or 5, the damage frames, so the clamp only guards against later
 			// edits.
-			int colorFrac = (int)(runTime / 1.0f) % 2 + 4;
-			if( colorFrac > 5 )
+			int damageFrameStep = (int)(runTime / 1.0f) % 2 + 4;
+			if( damageFrameStep > 5 )
 			{
-				colorFrac = 5;
+				damageFrameStep = 5;
 			}
-            unitImage.sprite = BattleUnitResourceManager.Current.GetSprite(this.graphicColorIdentifier, graphicUnitIdentifier, colorFrac);
+            unitImage.sprite = BattleUnitResourceManager.Current.GetSprite(this.graphicColorIdentifier, graphicUnitIdentifier, damageFrameStep);
 
             // The damage number rises at 60 units per second while shown.
             textDamage.rectTransform.anchoredPosition = XVector2Helper.Create( textDamage.rectTransform.anchoredPosition.x, textDamage.rectTransform.anchoredPosition.y + Time.deltaTime * 60 );
@@ -455,9 +455,7 @@ public class BattleUnitController : XMonoObject, IXMemoryStream
 
         if (withAttackRange)
         {
-            bool attackPossible = target.AttackPossible(attackTile);
-
-            if (!attackPossible)
+            if (!target.AttackPossible(attackTile))
             {
                 returnDamage = 0;
                 returnScore = 0.0f;
@@ -584,9 +582,9 @@ public class BattleUnitController : XMonoObject, IXMemoryStream
         return NationManager.Current.GetNationController(nationIdentifier);
     }
 
-    public void SetTurnOverState( bool flag )
+    public void SetTurnOverState( bool turnOverState )
     {
-        turnOver = flag;
+        turnOver = turnOverState;
     }
 
     public bool CaptureBuildingPossible()
