@@ -170,9 +170,9 @@ public partial class AIBattleUnitController : XMonoObject, IBattleUnitController
 			// closer.
 			sortedTileListToFinalTarget.Add(MobilityToReach(battleUnitController.TileController(),finalTarget,true,true),battleUnitController.TileController());
 
-			// t0 and t1 are not read anywhere below.
-			List<int> t0 = sortedTileListToFinalTarget.KeysToList();
-			List<TileController> t1 = sortedTileListToFinalTarget.ValuesToList();
+			// sortedCosts and sortedTiles are not read anywhere below.
+			List<int> sortedCosts = sortedTileListToFinalTarget.KeysToList();
+			List<TileController> sortedTiles = sortedTileListToFinalTarget.ValuesToList();
 
 			// Index 0 holds the lowest cost, meaning the tile nearest the final target.
 			return sortedTileListToFinalTarget.ValuesToList()[0];
@@ -257,8 +257,7 @@ public partial class AIBattleUnitController : XMonoObject, IBattleUnitController
 		List<BattleUnitController> enemyBattleUnitList = battleUnitController.GetNationController().EnemyBattleUnitList();
 
 		List<TileController> battleUnitMobilitySorted = TileListSortedByDistance(BattleUnitManager.BattleUnitsTileList(enemyBattleUnitList));
-		List<BattleUnitController> result = BattleUnitManager.BattleUnitListOfTiles(battleUnitMobilitySorted);
-		return result;
+		return BattleUnitManager.BattleUnitListOfTiles(battleUnitMobilitySorted);
 	}
 
 	/// <summary>
@@ -383,8 +382,8 @@ public partial class AIBattleUnitController : XMonoObject, IBattleUnitController
 		if(this.battleUnitController.CapturePossibleCurrentTile()) {
 			bool userLose = false;
 			bool userBuilding = false;
-			bool userBuildingDestoryed = false;
-			NationAttibute destoryerNationAttribute = null;
+			bool enemyHeadQuartersDestroyed = false;
+			NationAttibute destroyedNationAttribute = null;
 			
 			//현 타일이 이동전 타일에 점령이 가능한 건물이 있고 다른유저 소유일떄 처리
 			if(this.battleUnitController.TileController().GetNationController() != null) {
@@ -395,8 +394,8 @@ public partial class AIBattleUnitController : XMonoObject, IBattleUnitController
 						userLose = true;
 					}else {
 						//적 본진 점령
-						userBuildingDestoryed = true;
-						destoryerNationAttribute = this.battleUnitController.TileController().GetNationController().nationAttribute;
+						enemyHeadQuartersDestroyed = true;
+						destroyedNationAttribute = this.battleUnitController.TileController().GetNationController().nationAttribute;
 					}
 				}else {
 					//본진 아니면 모듈이므로 유닛 삭제 프로세싱
@@ -423,9 +422,9 @@ public partial class AIBattleUnitController : XMonoObject, IBattleUnitController
 				//모듈(유닛생산건물)이 적에게 점령당함.
 				CaptureInfoCardManager.Current.Open(this.battleUnitController.GetNationController().nationAttribute,"Enemy has captured your building!",this);
 				return;
-			}else if (userBuildingDestoryed) {
+			}else if (enemyHeadQuartersDestroyed) {
 				//적 본진 점령 당함.
-				CaptureInfoCardManager.Current.Open(this.battleUnitController.GetNationController().nationAttribute,destoryerNationAttribute.nationName + " has been destoryed by enemy!",this);
+				CaptureInfoCardManager.Current.Open(this.battleUnitController.GetNationController().nationAttribute,destroyedNationAttribute.nationName + " has been destoryed by enemy!",this);
 				return;
 			}
 		
@@ -493,11 +492,11 @@ public partial class AIBattleUnitController : XMonoObject, IBattleUnitController
 			return false;
 		}
 
-		BattleUnitController battleUnitController = tileTo.GetBattleUnitController();
-		if(battleUnitController != null) {
+		BattleUnitController battleUnitControllerOnTile = tileTo.GetBattleUnitController();
+		if(battleUnitControllerOnTile != null) {
 			//AI가 무시해야 되는 유닛 종류에 따른 예외처리
-			if((!ignoreSameNationBattleUnit && battleUnitController.nationIdentifier == this.battleUnitController.nationIdentifier)
-			|| (!ignoreEnemyNationBattleUnit && battleUnitController.nationIdentifier != this.battleUnitController.nationIdentifier) ) {
+			if((!ignoreSameNationBattleUnit && battleUnitControllerOnTile.nationIdentifier == this.battleUnitController.nationIdentifier)
+			|| (!ignoreEnemyNationBattleUnit && battleUnitControllerOnTile.nationIdentifier != this.battleUnitController.nationIdentifier) ) {
 				return false;
 			}
 		}
