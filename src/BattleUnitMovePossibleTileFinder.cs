@@ -24,7 +24,7 @@ public class BattleUnitMovePossibleTileFinder : XSingleton<BattleUnitMovePossibl
         this.ignoreEnemyNationBattleUnit = ignoreEnemyNationBattleUnit;
 
         return XSingletonMonoObject<XAStar>.Instance.FindNodeListMovePossible<TileController>(
-            (IXAStar)this,
+            this,
             MapController.Current.GetTile(battleUnitController.tilePosition),
             battleUnitController.attribute.mobility
         );

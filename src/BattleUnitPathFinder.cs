@@ -57,7 +57,7 @@ public class BattleUnitPathFinder :
 
         // The last argument is passed to the coroutine search as its time setting.
         XSingletonMonoObject<XAStarCoroutine>.Instance.FindPath(
-            (IXAStarCoroutine)this,
+            this,
             MapController.Current.GetTile(battleUnitController.tilePosition),
             tileDestination,
             0.1f);
