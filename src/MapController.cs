@@ -240,17 +240,17 @@ public class MapController : XMonoObject, IXMemoryStream
             if (hasLinkTopLeft && hasLinkTopRight)
             {
                 tileController.tileImage.sprite =
-                TileResourceManager.Current.tileSpriteArray[37];
+                TileResourceManager.Current.tileSpriteArray[(int)TileResourceManager.TileType.TileWaterWithLandEachside];
             }
             else if (hasLinkTopLeft)
             {
                 tileController.tileImage.sprite =
-                TileResourceManager.Current.tileSpriteArray[38];
+                TileResourceManager.Current.tileSpriteArray[(int)TileResourceManager.TileType.TileWaterWithLandLeftTop];
             }
             else if (hasLinkTopRight)
             {
                 tileController.tileImage.sprite =
-                TileResourceManager.Current.tileSpriteArray[39];
+                TileResourceManager.Current.tileSpriteArray[(int)TileResourceManager.TileType.TileWaterWithLandRightTop];
             }
         }
 
@@ -302,15 +302,15 @@ public class MapController : XMonoObject, IXMemoryStream
 
     public List<TileController> BuildingList(int colorIndex)
     {
-        List<TileController> list = new List<TileController>();
+        List<TileController> colorBuildingList = new List<TileController>();
         foreach (TileController tileController in buildingList)
         {
             if ( TileResourceManager.GetBuildingColorIndex(tileController) == colorIndex )
             {
-                list.Add(tileController);
+                colorBuildingList.Add(tileController);
             }
         }
-        return list;        
+        return colorBuildingList;        
     }
 
     public TileController GetTile(int tileIdentifier)
