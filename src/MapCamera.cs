@@ -253,7 +253,7 @@ public class MapCamera : XMonoObject, IXInputManagerNew, IXMemoryStream
 
             // Uses the ratio of squared distances, so scale grows with the square of the finger
             // spread: fingers twice as far apart give 4x zoom.
-            float scaleOfZoom = (float)zoomBeginScale * currentSquareDistance / beginSquareDistance;
+            float scaleOfZoom = zoomBeginScale * currentSquareDistance / beginSquareDistance;
 
             
             // Take the view rect before rescaling, then refocus on its old center, so the zoom
@@ -278,13 +278,12 @@ public class MapCamera : XMonoObject, IXInputManagerNew, IXMemoryStream
     /// </summary>
     public XRect2D CameraRect()
     {
-        XRect2D rect2D = new XRect2D(
+        return new XRect2D(
             -rectTransform.anchoredPosition.x / rectTransform.localScale.x,
             -rectTransform.anchoredPosition.y / rectTransform.localScale.y,
             rectTransform.parent.GetComponent<RectTransform>().sizeDelta.x / rectTransform.localScale.x,
             rectTransform.parent.GetComponent<RectTransform>().sizeDelta.y / rectTransform.localScale.y
             );
-        return rect2D;
     }
 
     public void SetCameraFocus(RectTransform rectTransform)
@@ -306,12 +305,11 @@ public class MapCamera : XMonoObject, IXInputManagerNew, IXMemoryStream
 
     public void SetCameraFocus( Vector2 cameraCenter)
     {
-        RectTransform rc = rectTransform;
         // Places cameraCenter at the viewport center. Example: at scale 2 with a 400-wide view
         // (200 map units), center x 500 gives -1000 + 200 = -800.
         float anchoredPositionX =  -cameraCenter.x * rectTransform.localScale.x + CameraRect().size.x / 2 * rectTransform.localScale.x;
         float anchoredPositionY =  -cameraCenter.y * rectTransform.localScale.y + CameraRect().size.y / 2 * rectTransform.localScale.y;
-        rc.anchoredPosition = XVector2Helper.Create(anchoredPositionX, anchoredPositionY);
+        rectTransform.anchoredPosition = XVector2Helper.Create(anchoredPositionX, anchoredPositionY);
 
         CheckCameraBound();
     }
