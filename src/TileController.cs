@@ -380,24 +380,24 @@ public class TileController : XMonoObject, IXAStarNode, IBeginDragHandler, IDrag
 	public void UpdateWaterWithLand(){
 		if(IsWater()) {
 			TileController lefttop, righttop;
-			bool leftWater = false, rightWater = false;
+			bool leftLand = false, rightLand = false;
 
 			lefttop = this.LinkedTileLeftTop();
 			righttop = this.LinkedTileRightTop();
 			
-			// leftWater and rightWater are true when the neighbour above on that side is land. A
+			// leftLand and rightLand are true when the neighbour above on that side is land. A
 			// missing neighbour at the map edge counts as water.
 			if(lefttop != null && !lefttop.IsWater()) {
-				leftWater = true;
+				leftLand = true;
 			}
 			if(righttop != null && !righttop.IsWater()) {
-				rightWater = true;
+				rightLand = true;
 			}
-			if(leftWater && rightWater) {
+			if(leftLand && rightLand) {
 				tileImage.sprite = TileResourceManager.Current.tileSpriteArray[(int)TileResourceManager.TileType.LeftRightWaterWithLandRightWater];
-			} else if (leftWater) {
+			} else if (leftLand) {
 				tileImage.sprite = TileResourceManager.Current.tileSpriteArray[(int)TileResourceManager.TileType.LeftWaterWithRightWater];
-			} else if (rightWater) {
+			} else if (rightLand) {
 				tileImage.sprite = TileResourceManager.Current.tileSpriteArray[(int)TileResourceManager.TileType.RightWaterWithLeftWater];
 			} else {
 				tileImage.sprite = TileResourceManager.Current.tileSpriteArray[(int)TileResourceManager.TileType.Water];
