@@ -297,8 +297,7 @@ public class SceneSelectMapManager : XMonoObject, IMapController {
     this.mapNameScrollRect.content.DestroyChildren();
 
     foreach (MapFileInfo mapFileInfo in mapFileGroup.mapFileInfoList) {
-      GameObject gameObject = GameObject.Instantiate(mapNameSlotPrefab);
-      var clone = gameObject.GetComponent<MapNameSlot>();
+      var clone = GameObject.Instantiate(mapNameSlotPrefab).GetComponent<MapNameSlot>();
 
       clone.AttachTo(this.mapNameScrollRect.content);
       clone.transform.localScale = XVector2Helper.Create(1);
@@ -322,8 +321,7 @@ public class SceneSelectMapManager : XMonoObject, IMapController {
     this.nationListScrollRect.content.DestroyChildren();
 
     foreach (NationAttibute nationAttribute in NationManager.Current.nationAttributes) {
-      GameObject gameObject = GameObject.Instantiate(nationNameSlotPrefab);
-      var clone = gameObject.GetComponent<NationNameSlot>();
+      var clone = GameObject.Instantiate(nationNameSlotPrefab).GetComponent<NationNameSlot>();
 
       clone.AttachTo(this.nationListScrollRect.content);
       clone.transform.localScale = XVector2Helper.Create(1);
@@ -377,11 +375,11 @@ public class SceneSelectMapManager : XMonoObject, IMapController {
             // The human's base is skipped, because its nation comes from the nation list in the
             // next step.
             if (controller.GetNationColorIndex() != MapSettingManager.Instance.humanPlayerColorIndex) {
-              var nationAttibute = nationAttributeList.GetRandomItem();
-              nationAttributeList.Remove(nationAttibute);
+              var nationAttribute = nationAttributeList.GetRandomItem();
+              nationAttributeList.Remove(nationAttribute);
 
-              NationFlagManager.Current.Generate(controller, nationAttibute.flag);
-              MapSettingManager.Instance.nationIdentifierDictionary.Add(controller.GetNationColorIndex(), nationAttibute.nationIdentifier);
+              NationFlagManager.Current.Generate(controller, nationAttribute.flag);
+              MapSettingManager.Instance.nationIdentifierDictionary.Add(controller.GetNationColorIndex(), nationAttribute.nationIdentifier);
             }
           }
 
@@ -395,24 +393,24 @@ public class SceneSelectMapManager : XMonoObject, IMapController {
     }
   }
 
-  private void ActivePlayerCountButton(bool flag) {
-    buttonPlayer2.SetActive(flag);
-    buttonPlayer3.gameObject.SetActive(flag);
-    buttonPlayer4.gameObject.SetActive(flag);
+  private void ActivePlayerCountButton(bool active) {
+    buttonPlayer2.SetActive(active);
+    buttonPlayer3.gameObject.SetActive(active);
+    buttonPlayer4.gameObject.SetActive(active);
   }
 
   /// <summary>
   /// Disabling stops scrolling and shows the DisabledImage child over the list; enabling hides it
   /// again.
   /// </summary>
-  private void ActiveMapNameList(bool flag) {
-    mapNameScrollRect.enabled = flag;
+  private void ActiveMapNameList(bool active) {
+    mapNameScrollRect.enabled = active;
 
-    if (flag) {
-      ((Image)mapNameScrollRect.transform.FindChild("DisabledImage").GetComponent<Image>()).enabled = false;
+    if (active) {
+      mapNameScrollRect.transform.FindChild("DisabledImage").GetComponent<Image>().enabled = false;
     }
     else {
-      ((Image)mapNameScrollRect.transform.FindChild("DisabledImage").GetComponent<Image>()).enabled = true;
+      mapNameScrollRect.transform.FindChild("DisabledImage").GetComponent<Image>().enabled = true;
     }
   }
 
