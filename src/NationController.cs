@@ -77,8 +77,8 @@ public class NationController : XMonoObject, IXMemoryStream
             // below.
             Prepare(MapController.Current.GetTile(headQuarterTileId));
 
-            List<int> cityList = memoryStream.ReadIntList();
-            foreach (int tileId in cityList)
+            List<int> buildingTileIdList = memoryStream.ReadIntList();
+            foreach (int tileId in buildingTileIdList)
             {
                 AddBuilding(MapController.Current.GetTile(tileId));
             }
@@ -90,7 +90,7 @@ public class NationController : XMonoObject, IXMemoryStream
             int headQuarterTileId = memoryStream.ReadInt();
             Prepare(null);
 
-            List<int> cityList = memoryStream.ReadIntList();
+            List<int> buildingTileIdList = memoryStream.ReadIntList();
         }
     }
 

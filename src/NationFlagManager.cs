@@ -68,12 +68,12 @@ public class NationFlagManager : XMonoObject
                 return controller;
             }
         }
-        NationFlagController current = XGameObjectHelper.NewObjectWithComponentTypeOf<NationFlagController>();
-        current.AttachTo(this);
+        NationFlagController newController = XGameObjectHelper.NewObjectWithComponentTypeOf<NationFlagController>();
+        newController.AttachTo(this);
         {
-            current.rectTransform.localScale = XVector2Helper.Create(1.0f);
+            newController.rectTransform.localScale = XVector2Helper.Create(1.0f);
         }
-        this.controllerList.Add(current);
-        return current;
+        this.controllerList.Add(newController);
+        return newController;
     }
 }

@@ -91,13 +91,13 @@ public class NationInfocardController : XMonoObject
         nationFlag.sprite = nationAttribute.flag;
         nationName.text = nationAttribute.nationName;
 
-        RectTransform contentreRctTransform = FindChild("Content").GetComponent<RectTransform>();
+        RectTransform contentRectTransform = FindChild("Content").GetComponent<RectTransform>();
 
         // Buttons are only added, never removed; extra buttons are hidden below instead.
         while (battleUnitButtonRectTransformList.Count < nationBattleUnitList.Count)
         {
             var newButton = Instantiate(buttonPrefab).GetComponent<RectTransform>();
-            newButton.AttachTo(contentreRctTransform);
+            newButton.AttachTo(contentRectTransform);
             newButton.localScale = XVector2Helper.Create(1.0f);
 
             battleUnitButtonRectTransformList.Add(newButton);
@@ -112,8 +112,8 @@ public class NationInfocardController : XMonoObject
 
         // Sizing reads the first button, so this throws if the list has never held a button. The
         // 1.1 factor leaves a 10% gap that matches the button spacing below.
-        contentreRctTransform.sizeDelta = XVector2Helper.Create(battleUnitButtonRectTransformList[0].sizeDelta.x * nationBattleUnitList.Count * 1.1f, battleUnitButtonRectTransformList[0].sizeDelta.y);
-        contentreRctTransform.anchoredPosition = XVector2Helper.Create(contentreRctTransform.anchoredPosition.x, 0.0f);
+        contentRectTransform.sizeDelta = XVector2Helper.Create(battleUnitButtonRectTransformList[0].sizeDelta.x * nationBattleUnitList.Count * 1.1f, battleUnitButtonRectTransformList[0].sizeDelta.y);
+        contentRectTransform.anchoredPosition = XVector2Helper.Create(contentRectTransform.anchoredPosition.x, 0.0f);
 
         for (int i = 0; i < battleUnitButtonRectTransformList.Count; ++i)
         {
