@@ -100,14 +100,14 @@ public class XAStar : XSingletonMonoObject<XAStar>
 	
 	public List<IXAStarNode> FindNodeListMovePossible(IXAStar delegator, IXAStarNode iNodeBegin, int maxCost) 
 	{
-		XAStarNode begin = new XAStarNode();
+		XAStarNode current = new XAStarNode();
 
 		XAStarNode next;
 
 		List<IXAStarNode> 			linkedNode;
 		NodeListKeyINode			nodeMovePossibleDictionary = new NodeListKeyINode();
 
-		float 				newCost_F, newCost_G, costToDestination;
+		float 				newCost_F, newCost_G, newCost_H;
 		XAStarPath 			retPath = null;
 
 		this.delegator = delegator;
@@ -117,32 +117,32 @@ public class XAStar : XSingletonMonoObject<XAStar>
 		ResetDataDictionary();
 
 		// 1) 출발 노드를 시작으로 다음 펼칠 노드들을 준비 한다.
-		begin.iNode = iNodeBegin;
-		begin.Cost_G = 0;
+		current.iNode = iNodeBegin;
+		current.Cost_G = 0;
 		// The start has no heuristic, so its F is 0. It enters the result only if reached again
 		// with G below 0.
-		begin.Cost_F = begin.Cost_G;
-		begin.parent = null;
+		current.Cost_F = current.Cost_G;
+		current.parent = null;
 
-		nodeDictionaryTotal.Add (begin.iNode, begin);
-		NodeListOpened_Add (begin);
+		nodeDictionaryTotal.Add (current.iNode, current);
+		NodeListOpened_Add (current);
 
 		// 2) 다음 펼칠 노드가 있을 경우(최초에는 출발점이 있다)
 		while (NodeListOpened_Count() > 0) 		
 		{
 			// 다음 펼칠 노드는 F 값이 가장 적은 것 부터 꺼낸다
-			begin = NodeListOpened_GetBestNodeAndRemove();
-			linkedNode = begin.iNode.LinkedNodeList();
+			current = NodeListOpened_GetBestNodeAndRemove();
+			linkedNode = current.iNode.LinkedNodeList();
 
 			foreach(var n in linkedNode) 
 			{
-				if (!delegator.MovePossible (begin.iNode, n))
+				if (!delegator.MovePossible (current.iNode, n))
 					continue;
 
 				// F = G + H
-				newCost_G = begin.Cost_G + delegator.Cost (begin.iNode, n);
-				costToDestination = delegator.HeuristicValue (begin.iNode, n);
-				newCost_F = newCost_G + costToDestination;
+				newCost_G = current.Cost_G + delegator.Cost (current.iNode, n);
+				newCost_H = delegator.HeuristicValue (current.iNode, n);
+				newCost_F = newCost_G + newCost_H;
 
 				// The budget check uses G only. With maxCost 3 and unit steps, nodes at G 1 to 3
 				// are kept and a fourth step at G 4 is dropped.
@@ -170,7 +170,7 @@ public class XAStar : XSingletonMonoObject<XAStar>
 
 				next.Cost_G = newCost_G;
 				next.Cost_F = newCost_F;
-				next.parent = begin;
+				next.parent = current;
 
 				if (!nodeMovePossibleDictionary.ContainsKey(next.iNode))
 				{
@@ -189,7 +189,7 @@ public class XAStar : XSingletonMonoObject<XAStar>
 				}
 			}
 
-			nodeDictionaryClosed.Add (begin.iNode, begin);
+			nodeDictionaryClosed.Add (current.iNode, current);
 		}
 
 		// Hands the result map to KeysToList to build the returned node list.
@@ -199,7 +199,7 @@ public class XAStar : XSingletonMonoObject<XAStar>
 
 	public XAStarPath FindPath(IXAStar delegator, IXAStarNode iNodeBegin, IXAStarNode iNodeDestination, int maxCost) 
 	{
-		XAStarNode begin = new XAStarNode();
+		XAStarNode current = new XAStarNode();
 
 		XAStarNode next;
 
@@ -216,40 +216,40 @@ public class XAStar : XSingletonMonoObject<XAStar>
 		ResetDataDictionary();
 
 		// 1) 출발 노드를 시작으로 다음 펼칠 노드들을 준비 한다.
-		begin.iNode = iNodeBegin;
-		begin.Cost_G = 0;
+		current.iNode = iNodeBegin;
+		current.Cost_G = 0;
 		// G is 0, so the start's F is just the estimate to the destination.
-		begin.Cost_F = begin.Cost_G + delegator.HeuristicValue (iNodeBegin, iNodeDestination);
-		begin.parent = null;
+		current.Cost_F = current.Cost_G + delegator.HeuristicValue (iNodeBegin, iNodeDestination);
+		current.parent = null;
 
-		nodeDictionaryTotal.Add (begin.iNode, begin);
-		NodeListOpened_Add (begin);
+		nodeDictionaryTotal.Add (current.iNode, current);
+		NodeListOpened_Add (current);
 
 		// 2) 다음 펼칠 노드가 있을 경우(최초에는 출발점이 있다)
 		while (NodeListOpened_Count() > 0) 		
 		{
 			// 다음 펼칠 노드는 F 값이 가장 적은 것 부터 꺼낸다
-			begin = NodeListOpened_GetBestNodeAndRemove();
+			current = NodeListOpened_GetBestNodeAndRemove();
 
 			// 도착 지점 도착 했을경우 경로 전부 반환 한다.
-			if (begin.iNode == this.iNodeDestination)
+			if (current.iNode == this.iNodeDestination)
 			{
 				// The path is built from the destination record, whose parent links lead back to
 				// the start.
-				retPath = new XAStarPath (begin);
+				retPath = new XAStarPath (current);
 				break;
 			}
 
-			linkedNode = begin.iNode.LinkedNodeList();
+			linkedNode = current.iNode.LinkedNodeList();
 
 			// 이제 도착지점 도착 전이므로 새로 분기되는 경로들을 찾는다.
 			foreach(var n in linkedNode) 
 			{
-				if (!delegator.MovePossible (begin.iNode, n))
+				if (!delegator.MovePossible (current.iNode, n))
 					continue;
 
 				// F = G + H
-				newCost_G = begin.Cost_G + delegator.Cost (begin.iNode, n);
+				newCost_G = current.Cost_G + delegator.Cost (current.iNode, n);
 				costToDestination = delegator.HeuristicValue (n, this.iNodeDestination);
 				newCost_F = newCost_G + costToDestination;
 
@@ -279,7 +279,7 @@ public class XAStar : XSingletonMonoObject<XAStar>
 
 				next.Cost_G = newCost_G;
 				next.Cost_F = newCost_F;
-				next.parent = begin;
+				next.parent = current;
 
 				// closed list 에 있으면 지워서 다시 Open 한다.
 				if (nodeDictionaryClosed.ContainsKey(n))
@@ -291,7 +291,7 @@ public class XAStar : XSingletonMonoObject<XAStar>
 			}
 
 			// 방금 작업 마친 Node 를 Closed List 에 넣는다.
-			nodeDictionaryClosed.Add (begin.iNode, begin);
+			nodeDictionaryClosed.Add (current.iNode, current);
 		}
 
 		// Null when the open set empties before the destination is popped.
