@@ -54,7 +54,7 @@ public static class XArrayExtension {
 		if (thisArray.Length > 0) {
 			return thisArray[thisArray.Length - 1];
 		}
-		return default(T);;
+		return default(T);
 	}
 
 	// replace data in the index

@@ -36,7 +36,7 @@ public class XCanvasPainterController : MonoBehaviour {
     public void     SetRectScreen() {
                         SetRect(
                             XVector2Helper.Create(Screen.width / 2.0f, Screen.height / 2.0f),
-                            XVector2Helper.Create((float)Screen.width, (float)Screen.height)
+                            XVector2Helper.Create(Screen.width, Screen.height)
                         );
                     }
 

@@ -40,13 +40,11 @@ public static class XDictionaryExtension {
 	{
 		// Every call copies all keys, so each pick takes time in proportion to the dictionary's
 		// size.
-		T[] array = thisDictionary.KeysToArray ();
-		return array.GetRandomItem ();
+		return thisDictionary.KeysToArray ().GetRandomItem ();
 	}
 	
 	public static U GetRandomValue<T, U>(this Dictionary<T, U> thisDictionary)
 	{
-		U[] array = thisDictionary.ValuesToArray ();
-		return array.GetRandomItem ();
+		return thisDictionary.ValuesToArray ().GetRandomItem ();
 	}
 }

@@ -175,8 +175,7 @@ public class XEncryptionAES
         byte[] CipherBytes = memoryStream.ToArray();
         memoryStream.Close();
         cryptoStream.Close();
-        string EncryptedData = Convert.ToBase64String(CipherBytes);
-        return EncryptedData;
+        return Convert.ToBase64String(CipherBytes);
     }
 
     // PassPhrase에 Key string을 입력
@@ -198,7 +197,6 @@ public class XEncryptionAES
             DecryptedCount += readCount;
         memoryStream.Close();
         cryptoStream.Close();
-        string DecryptedData = Encoding.Unicode.GetString(PlainText, 0, DecryptedCount);
-        return DecryptedData;
+        return Encoding.Unicode.GetString(PlainText, 0, DecryptedCount);
     }
 }

@@ -31,9 +31,7 @@ public class XExponentStringTable
 
     public double GetValue(float value, int exponent)
     {
-        double finalValue = (double)value * Math.Pow(10, exponent);
-        
-        return finalValue;
+        return (double)value * Math.Pow(10, exponent);
     }
 
     public int Exponent(double value)
