@@ -47,8 +47,8 @@ public class XCanvasTextController : MonoBehaviour {
 		text.color = XColorHelper.Create (text.color, opacity);
 		// Outline colours fade too, so outlines added with AddOutline keep the same opacity as the
 		// text.
-		Outline[] array = gameObject.GetComponents<Outline> ();
-		foreach(Outline item in array)
+		Outline[] outlines = gameObject.GetComponents<Outline> ();
+		foreach(Outline item in outlines)
 		{
 			item.effectColor = XColorHelper.Create (item.effectColor, opacity);
 		}

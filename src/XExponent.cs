@@ -65,25 +65,25 @@ public class XExponentStringTable
 
         double extract = value / Math.Pow(10, record.exponent);
 
-        string str = null;
+        string valueText = null;
 
         if (record.exponent < 3)
         {
-            str = string.Format("{0:f0}", value);
+            valueText = string.Format("{0:f0}", value);
         }
         else
         {
-            int t = (int)Math.Truncate(extract * 100);
-            if (t % 100 != 0)
-                str = str.Append(string.Format("{0:f2}", Math.Truncate(extract * 100) / 100));
+            int hundredths = (int)Math.Truncate(extract * 100);
+            if (hundredths % 100 != 0)
+                valueText = valueText.Append(string.Format("{0:f2}", Math.Truncate(extract * 100) / 100));
             else
-                str = str.Append(string.Format("{0:f0}", Math.Truncate(extract * 100) / 100));
+                valueText = valueText.Append(string.Format("{0:f0}", Math.Truncate(extract * 100) / 100));
             
             if (record.exponent > 0)
-                str = str.Append(record.text);
+                valueText = valueText.Append(record.text);
         }
 
-        return str;
+        return valueText;
     }
 
     public string ValueToStringWithExponent(double value, int exponent)
@@ -95,25 +95,25 @@ public class XExponentStringTable
 
         double extract = value ;
 
-        string str = null;
+        string valueText = null;
 
         if (record.exponent < 3)
         {
-            str = string.Format("{0:f0}", value);
+            valueText = string.Format("{0:f0}", value);
         }
         else
         {
-            int t = (int)Math.Truncate(extract * 100);
-            if (t % 100 != 0)
-                str = str.Append(string.Format("{0:f2}", Math.Truncate(extract * 100) / 100));
+            int hundredths = (int)Math.Truncate(extract * 100);
+            if (hundredths % 100 != 0)
+                valueText = valueText.Append(string.Format("{0:f2}", Math.Truncate(extract * 100) / 100));
             else
-                str = str.Append(string.Format("{0:f0}", Math.Truncate(extract * 100) / 100));
+                valueText = valueText.Append(string.Format("{0:f0}", Math.Truncate(extract * 100) / 100));
 
             if (record.exponent > 0)
-                str = str.Append(record.text);
+                valueText = valueText.Append(record.text);
         }
 
-        return str;
+        return valueText;
     }
 }
 
