@@ -128,9 +128,8 @@ public static class XVector2Extension
 	public static double Distance( this Vector2 thisVector, Vector2 destination )
 	{
 		Vector2 temp = destination - thisVector;
-		double b = System.Math.Sqrt( temp.x * temp.x + temp.y * temp.y );
 		
-		return b;
+		return System.Math.Sqrt( temp.x * temp.x + temp.y * temp.y );
 	}
 	
 	public static void Log( this Vector2 thisVector )
@@ -259,9 +258,9 @@ public class XVector2Int : IXMemoryStream
 		int xDifference = this.x - destination.x;
 		int yDifference = this.y - destination.y;
 		
-		double distance = xDifference * xDifference + yDifference * yDifference;
+		double squaredDistance = xDifference * xDifference + yDifference * yDifference;
 		
-		return System.Math.Sqrt( distance );
+		return System.Math.Sqrt( squaredDistance );
 	}
 
 	#region IXMemoryStream implementation
@@ -329,9 +328,7 @@ public static class XVector3Extension
 	/// </summary>
 	public static Vector2 ToVector2( this Vector3 thisVector )
 	{
-		Vector2 mereka = thisVector;
-		
-		return mereka;
+		return thisVector;
 	}
 	
 	public static Vector3 Clone( this Vector3 thisVector )
@@ -371,16 +368,12 @@ public static class XVector3Extension
 	/// </summary>
 	public static Vector3 RotateAroundPivot( this Vector3 Point, Vector3 Pivot, Quaternion Angle ) 
 	{
-		var NewPos = Angle * ( Point - Pivot ) + Pivot;
-		
-		return NewPos;
+		return Angle * ( Point - Pivot ) + Pivot;
 	}
 	
 	public static Vector3 RotateAroundPivot( this Vector3 Point, Vector3 Pivot, Vector3 Euler ) 
 	{
-		var NewPos = Point.RotateAroundPivot( Pivot, Quaternion.Euler ( Euler ) );
-		
-		return NewPos;
+		return Point.RotateAroundPivot( Pivot, Quaternion.Euler ( Euler ) );
 	}
 		
 	/// <summary>
