@@ -55,8 +55,7 @@ public class XFileIO
     public static string[] GetSubFolerArray(string path)
     {
         string searchPath = ConvertToPersistentPath(path);
-        string[] folders = Directory.GetDirectories(searchPath);
-        return folders;
+        return Directory.GetDirectories(searchPath);
     }
 
     public static string[] GetSubFolerArrayRelativePath(string path)
@@ -76,8 +75,7 @@ public class XFileIO
     public static string[] GetFileArray(string path)
     {
         string searchPath = ConvertToPersistentPath(path);
-        string[] files = Directory.GetFiles(searchPath);
-        return files;
+        return Directory.GetFiles(searchPath);
     }
 
     // 해당 폴더를 삭제한다.
@@ -107,9 +105,9 @@ public class XFileIO
             else // 폴더에 파일이 존재하므로 파일들을 삭제한 후 폴더를 삭제한다.
             {
                 string[] files = Directory.GetFiles(currentFolder);
-                subFolderCount = files.Length;
+                int fileCount = files.Length;
 
-                for (int i = 0; i < subFolderCount; i++)
+                for (int i = 0; i < fileCount; i++)
                 {
                     // 파일 삭제
                     File.Delete(files[i]);
@@ -250,11 +248,11 @@ public class XFileIO
 
         if( type == StreamType.WriteType )
         {
-            size = (long)m_writer.BaseStream.Length;
+            size = m_writer.BaseStream.Length;
         }
         else if( type == StreamType.ReadType )
         {
-            size = (long)m_reader.BaseStream.Length;
+            size = m_reader.BaseStream.Length;
         }
 
         return  size;

@@ -35,8 +35,7 @@ public class XFileManager
 
     public static byte[] Load( string fullPath )
     {
-        byte[] dataBytes = System.IO.File.ReadAllBytes( fullPath );
-        return dataBytes;
+        return System.IO.File.ReadAllBytes( fullPath );
     }
 
     public static void Write    ( string fullPath, byte[] bytes  )
@@ -139,9 +138,9 @@ public class XFileManager
     {
         ArrayList directoryList = new ArrayList();
 
-        string[] directoies = Directory.GetDirectories(directoryPath);
+        string[] directories = Directory.GetDirectories(directoryPath);
 
-        foreach (string directoryName in directoies)
+        foreach (string directoryName in directories)
         {
             directoryList.Add(directoryName);
         }
@@ -197,8 +196,7 @@ public class XFileManager
     //++ FileStream
     public static FileStream FileStream_Open(string fullPath, FileMode fileMode)
     {
-        FileStream fileStream = File.Open(fullPath, fileMode);
-        return fileStream;
+        return File.Open(fullPath, fileMode);
     }
 
     public static FileStream FileStream_Open(string fullPath)
@@ -222,16 +220,12 @@ public class XFileManager
 
     public static string[]      StreamingAssetsFileList(bool allDirectories)
     {
-        string[]    files = Directory.GetFiles(StreamingAssetsPath(), "*.*", allDirectories ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
-
-        return  files;
+        return  Directory.GetFiles(StreamingAssetsPath(), "*.*", allDirectories ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
     }
     
     public static string[]      StreamingAssetsFileList(bool allDirectories, string searchKey)
     {
-        string[]    files = Directory.GetFiles(StreamingAssetsPath(), searchKey, allDirectories ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
-
-        return  files;
+        return  Directory.GetFiles(StreamingAssetsPath(), searchKey, allDirectories ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
     }
     //-- StreamingAssets
 
@@ -249,16 +243,12 @@ public class XFileManager
 
     public static string[]      AssetsFileList()
     {
-        string[]    files = Directory.GetFiles(AssetsPath());
-
-        return  files;
+        return  Directory.GetFiles(AssetsPath());
     }
 
     public static string[]      AssetsFileList(string searchKey)
     {
-        string[]    files = Directory.GetFiles(AssetsPath(), searchKey, SearchOption.AllDirectories);
-
-        return  files;
+        return  Directory.GetFiles(AssetsPath(), searchKey, SearchOption.AllDirectories);
     }
 
     public static string[]      AssetsFileListWithExtension(string extension)
