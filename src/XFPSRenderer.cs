@@ -16,8 +16,8 @@ public class XFPSRenderer : MonoBehaviour
 
 		public static XFPSRenderer Generate (Vector2 positionLeftTop)
 		{
-				GameObject obj = new GameObject ();
-				return obj.AddComponent<XFPSRenderer> ().Initialize (positionLeftTop);
+				GameObject gameObject = new GameObject ();
+				return gameObject.AddComponent<XFPSRenderer> ().Initialize (positionLeftTop);
 		}
 
 		private XFPSRenderer Initialize (Vector2 positionLeftTop)

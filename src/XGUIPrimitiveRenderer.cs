@@ -15,7 +15,7 @@ public class XGUIPrimitiveRenderer : XSingleton<XGUIPrimitiveRenderer>
         public LineRenderer lineRenderer;
     }
     private Line line;
-    private bool lineInitalized = false;
+    private bool lineInitialized = false;
 
     private struct GUIInfo
     {
@@ -49,9 +49,9 @@ public class XGUIPrimitiveRenderer : XSingleton<XGUIPrimitiveRenderer>
     {
         // The texture is created lazily once and reused by every draw. Its colour comes from
         // GUI.color at draw time.
-        if (!lineInitalized)
+        if (!lineInitialized)
         {
-            lineInitalized = true;
+            lineInitialized = true;
             line.width = 1;
             line.texture = new Texture2D(1, 1);
         }

@@ -13,9 +13,7 @@ public static class XGameObjectHelper
     public static T NewObjectWithComponentTypeOf<T>() where T : MonoBehaviour
     {
         // The new object is named after the type's full name and has no parent.
-        T component = new GameObject { name = typeof(T).ToString() }.AddComponent<T>();
-
-        return component;
+        return new GameObject { name = typeof(T).ToString() }.AddComponent<T>();
     }
     /// <summary>
     /// 新建带有制定脚本的物体

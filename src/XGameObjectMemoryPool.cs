@@ -124,7 +124,7 @@ public class XGameObjectMemoryPool
 	private GameObject GenerateEmptyObject()
 	{
 		originalGameObject.SetActive(true);
-		GameObject newGameObject = GameObject.Instantiate(originalGameObject) as GameObject;
+		GameObject newGameObject = GameObject.Instantiate(originalGameObject);
 		originalGameObject.SetActive(false);
 
 		// Clones of a locked pool survive scene loads, as the original does when added through the

@@ -109,11 +109,11 @@ public class XGameObjectMemoryPoolManager : XSingleton<XGameObjectMemoryPoolMana
     /// <summary>
     /// The parameter is compared with pool names, not with the original objects' names.
     /// </summary>
-    XGameObjectMemoryPool GetMemoryPoolWithName(string originalGameObjectName)
+    XGameObjectMemoryPool GetMemoryPoolWithName(string poolName)
     {
         foreach (XGameObjectMemoryPool memoryPool in memoryPoolList)
         {
-            if (memoryPool.name == originalGameObjectName)
+            if (memoryPool.name == poolName)
             {
                 return memoryPool;
             }
@@ -122,9 +122,9 @@ public class XGameObjectMemoryPoolManager : XSingleton<XGameObjectMemoryPoolMana
         return null;
     }
 
-	public GameObject GetOriginalObject(string originalGameObjectName)
+	public GameObject GetOriginalObject(string poolName)
 	{
-		XGameObjectMemoryPool memoryPool = GetMemoryPoolWithName(originalGameObjectName);
+		XGameObjectMemoryPool memoryPool = GetMemoryPoolWithName(poolName);
 
 		if (memoryPool != null)
 			return memoryPool.originalGameObject;
@@ -132,9 +132,9 @@ public class XGameObjectMemoryPoolManager : XSingleton<XGameObjectMemoryPoolMana
 		return null;
 	}
 
-    public int GetCloneCount(string originalGameObjectName)
+    public int GetCloneCount(string poolName)
     {
-        XGameObjectMemoryPool memoryPool = GetMemoryPoolWithName(originalGameObjectName);
+        XGameObjectMemoryPool memoryPool = GetMemoryPoolWithName(poolName);
         if (memoryPool == null)
         {
             return 0;
@@ -146,26 +146,26 @@ public class XGameObjectMemoryPoolManager : XSingleton<XGameObjectMemoryPoolMana
     /// <summary>
     /// Return gameobject instance what were setted as false to active state.
     /// </summary>
-    /// <param name="originalGameObjectName"></param>
+    /// <param name="poolName"></param>
     /// <returns></returns>
-	public GameObject Request(string originalGameObjectName)
+	public GameObject Request(string poolName)
 	{
-        return Request(originalGameObjectName, false);
+        return Request(poolName, false);
 	}
 
     /// <summary>
     /// Return gameobject instance
     /// </summary>
-    /// <param name="originalGameObjectName"></param>
+    /// <param name="poolName"></param>
     /// <param name="forceGenerateNewGameObject">If true, it doesn't pick a deactived object.</param>
     /// <returns></returns>
-	public GameObject Request(string originalGameObjectName, bool forceGenerateNewGameObject)
+	public GameObject Request(string poolName, bool forceGenerateNewGameObject)
 	{
         GameObject gameObject = null;
 
 		foreach (XGameObjectMemoryPool memoryPool in memoryPoolList)
 		{
-			if (memoryPool.name.Equals(originalGameObjectName))
+			if (memoryPool.name.Equals(poolName))
 			{
 				gameObject = memoryPool.Request(forceGenerateNewGameObject);
 				break;

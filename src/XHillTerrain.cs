@@ -62,8 +62,8 @@ public class XHillTerrain
 		{
 				float dim = UnityEngine.Random.Range (fHillMin, fHillMax);
 
-				float fAfterCenterX;
-				float fAfterCenterY;
+				float fCenterX;
+				float fCenterY;
 				if (bIsland) {
 						// Island mode places hill centers around the map center, at a distance
 						// between dim/2 and width/2 - dim, which keeps the edges low. Both bounds
@@ -73,29 +73,29 @@ public class XHillTerrain
 					    float distMax = uSizeWidth / 2 - dim;
 						float dist = UnityEngine.Random.Range (distMin, distMax);
 						
-						fAfterCenterX = uSizeWidth / 2f + (float)Math.Cos (rndAngle) * dist;
-						fAfterCenterY = uSizeHeight / 2f + (float)Math.Sin (rndAngle) * dist;
+						fCenterX = uSizeWidth / 2f + (float)Math.Cos (rndAngle) * dist;
+						fCenterY = uSizeHeight / 2f + (float)Math.Sin (rndAngle) * dist;
 				} else {
 						// Non-island centers may fall up to dim outside the map, so hills can be
 						// cut off at the edges.
-						fAfterCenterX = UnityEngine.Random.Range (-dim, uSizeWidth + dim);
-						fAfterCenterY = UnityEngine.Random.Range (-dim, uSizeHeight + dim);
+						fCenterX = UnityEngine.Random.Range (-dim, uSizeWidth + dim);
+						fCenterY = UnityEngine.Random.Range (-dim, uSizeHeight + dim);
 				}
 
 				float r2 = dim * dim;
 				float dist2, value;
 				// The box is widened by one cell and clamped to the map; cells outside the radius
 				// get nothing because r2 - dist2 is not positive there.
-				int sx = (int)(fAfterCenterX - dim - 1);
-				int ex = (int)(fAfterCenterX + dim + 1);
+				int sx = (int)(fCenterX - dim - 1);
+				int ex = (int)(fCenterX + dim + 1);
 				if (sx < 0) {
 						sx = 0;
 				}
 				if (ex >= uSizeWidth) {
 						ex = uSizeWidth - 1;
 				}
-				int sy = (int)(fAfterCenterY - dim - 1);
-				int ey = (int)(fAfterCenterY + dim + 1);
+				int sy = (int)(fCenterY - dim - 1);
+				int ey = (int)(fCenterY + dim + 1);
 				if (sy < 0) {
 						sy = 0;
 				}
@@ -104,7 +104,7 @@ public class XHillTerrain
 				}
 				for (int x = sx; x <= ex; ++x) {
 						for (int y = sy; y <= ey; ++y) {
-								dist2 = (fAfterCenterX - x) * (fAfterCenterX - x) + (fAfterCenterY - y) * (fAfterCenterY - y);
+								dist2 = (fCenterX - x) * (fCenterX - x) + (fCenterY - y) * (fCenterY - y);
 								// Height is a paraboloid; with dim 3, a cell two units from the
 								// center gets 9 - 4 = 5.
 								value = r2 - dist2;

@@ -16,11 +16,11 @@ public class XLineRendererManager : XSingleton<XLineRendererManager>
     {
         // Each line gets its own new, unparented GameObject, tracked in the list.
         GameObject gameObject = new GameObject();
-        XLineRenderer component = gameObject.AddComponent<XLineRenderer>();
+        XLineRenderer lineRenderer = gameObject.AddComponent<XLineRenderer>();
 
-        this.lineRendererList.Add(component);
+        this.lineRendererList.Add(lineRenderer);
 
-        return component;
+        return lineRenderer;
     }
     /// <summary>
     /// 全部删除

@@ -103,9 +103,9 @@ public static class XListExtension {
 	/// </summary>
 	public static void Add<T>(this List<T> thisList, params List<T> []arrayOfDataSourceList)
 	{
-		foreach ( List<T> array in arrayOfDataSourceList )
+		foreach ( List<T> dataSourceList in arrayOfDataSourceList )
 		{
-			thisList.Add(array);
+			thisList.Add(dataSourceList);
 		}	
 	}
 

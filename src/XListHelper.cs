@@ -18,9 +18,9 @@ public class XListHelper
     {
         List<T> list = new List<T>();
 
-        foreach (T g in gameObjectList)
+        foreach (T item in gameObjectList)
         {
-            list.Add(g);
+            list.Add(item);
         }
 
         SortByDistance<T>(list, targetPosition);
@@ -32,9 +32,9 @@ public class XListHelper
     {
         List<T> list = new List<T>();
 
-        foreach (T g in gameObjectList)
+        foreach (T item in gameObjectList)
         {
-            list.Add(g);
+            list.Add(item);
         }
 
         SortByDistanceOfPositionY<T>(list, targetPosition);
