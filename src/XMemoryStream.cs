@@ -390,8 +390,8 @@ public class XMemoryStream : MemoryStream
 
 	public byte[] ReadBytes(int length)
 	{
-		byte[] bytes = new byte[(int)length];
-		this.Read(bytes, 0, (int)length);
+		byte[] bytes = new byte[length];
+		this.Read(bytes, 0, length);
 		return bytes;
 	}
 
@@ -433,8 +433,7 @@ public class XMemoryStream : MemoryStream
 
         for (; count > 0; count--)
         {
-            T iterator = ReadIXMemoryStreamInterface<T>();
-            objectList.Add(iterator);
+            objectList.Add(ReadIXMemoryStreamInterface<T>());
         }
         return objectList;
     }
@@ -444,7 +443,7 @@ public class XMemoryStream : MemoryStream
 	/// </summary>
 	public T ReadIXMemoryStreamInterface<T>() where T : IXMemoryStream, new()
 	{
-		T newObject = (T)(object)new T();
+		T newObject = new T();
 		newObject.ReadFrom(this);
 		return newObject;
 	}
