@@ -87,9 +87,9 @@ public class XMemoryStream : MemoryStream
 	{
 		this.Write((UInt32)valueArray.Length);
 
-		foreach (int tuple in valueArray)
+		foreach (int value in valueArray)
         {
-            byte[] bytes = System.BitConverter.GetBytes(tuple);
+            byte[] bytes = System.BitConverter.GetBytes(value);
             this.Write(bytes, 0, bytes.Length);
         }
 	}
@@ -98,9 +98,9 @@ public class XMemoryStream : MemoryStream
 	{
 		this.Write((UInt32)valueList.Count);
 
-		foreach (int tuple in valueList)
+		foreach (int value in valueList)
         {
-            byte[] bytes = System.BitConverter.GetBytes(tuple);
+            byte[] bytes = System.BitConverter.GetBytes(value);
             this.Write(bytes, 0, bytes.Length);
         }
 	}
@@ -109,9 +109,9 @@ public class XMemoryStream : MemoryStream
 	{
 		this.Write((UInt32)valueArray.Length);
 
-		foreach (bool tuple in valueArray)
+		foreach (bool value in valueArray)
         {
-            byte[] bytes = System.BitConverter.GetBytes(tuple);
+            byte[] bytes = System.BitConverter.GetBytes(value);
             this.Write(bytes, 0, bytes.Length);
         }
 	}
@@ -121,9 +121,9 @@ public class XMemoryStream : MemoryStream
 	{
 		this.Write((UInt32)valueArray.Length);
 
-		foreach (float tuple in valueArray)
+		foreach (float value in valueArray)
         {
-            byte[] bytes = System.BitConverter.GetBytes(tuple);
+            byte[] bytes = System.BitConverter.GetBytes(value);
             this.Write(bytes, 0, bytes.Length);
         }
 	}
@@ -170,41 +170,41 @@ public class XMemoryStream : MemoryStream
 	/// Each item writes itself after the count, so its ReadFrom must read back exactly what its
 	/// WriteTo wrote.
 	/// </summary>
-	public void Write<T>(List<T> handlerList) where T : IXMemoryStream
+	public void Write<T>(List<T> itemList) where T : IXMemoryStream
 	{
-        this.Write((UInt32)handlerList.Count);
-		foreach (T handler in handlerList)
+        this.Write((UInt32)itemList.Count);
+		foreach (T item in itemList)
 		{
-			handler.WriteTo(this);
+			item.WriteTo(this);
 		}
 	}
 
-	public void Write(IList<int> handlerList)
+	public void Write(IList<int> valueList)
 	{
-        this.Write((UInt32)handlerList.Count);
-		foreach (int handler in handlerList)
+        this.Write((UInt32)valueList.Count);
+		foreach (int value in valueList)
         {
-            byte[] bytes = System.BitConverter.GetBytes(handler);
+            byte[] bytes = System.BitConverter.GetBytes(value);
             this.Write(bytes, 0, bytes.Length);
         }
 	}
 
-    public void Write(IList<bool> handlerList)
+    public void Write(IList<bool> valueList)
     {
-        this.Write((UInt32)handlerList.Count);
-        foreach (bool handler in handlerList)
+        this.Write((UInt32)valueList.Count);
+        foreach (bool value in valueList)
         {
-            byte[] bytes = System.BitConverter.GetBytes(handler);
+            byte[] bytes = System.BitConverter.GetBytes(value);
             this.Write(bytes, 0, bytes.Length);
         }
     }
 
-    public void Write(IList<double> handlerList)
+    public void Write(IList<double> valueList)
     {
-        this.Write((UInt32)handlerList.Count);
-        foreach (double handler in handlerList)
+        this.Write((UInt32)valueList.Count);
+        foreach (double value in valueList)
         {
-            byte[] bytes = System.BitConverter.GetBytes(handler);
+            byte[] bytes = System.BitConverter.GetBytes(value);
             this.Write(bytes, 0, bytes.Length);
         }
     }
@@ -225,52 +225,52 @@ public class XMemoryStream : MemoryStream
 
 	public char ReadChar()
 	{
-		byte[] BYTES = new byte[2];
-		this.Read(BYTES, 0, 2);
-		return System.BitConverter.ToChar(BYTES, 0);
+		byte[] bytes = new byte[2];
+		this.Read(bytes, 0, 2);
+		return System.BitConverter.ToChar(bytes, 0);
 	}
 
 	public bool ReadBool()
 	{
-		byte[] BYTES = new byte[1];
-		this.Read(BYTES, 0, 1);
-		return System.BitConverter.ToBoolean(BYTES, 0);
+		byte[] bytes = new byte[1];
+		this.Read(bytes, 0, 1);
+		return System.BitConverter.ToBoolean(bytes, 0);
 	}
 	
 	public short ReadInt16()
 	{
-		byte[] BYTES = new byte[2];
-		this.Read(BYTES, 0, 2);
-		return System.BitConverter.ToInt16(BYTES, 0);
+		byte[] bytes = new byte[2];
+		this.Read(bytes, 0, 2);
+		return System.BitConverter.ToInt16(bytes, 0);
 	}
 
     public ushort ReadUInt16()
     {
-        byte[] BYTES = new byte[2];
-        this.Read(BYTES, 0, 2);
-        return System.BitConverter.ToUInt16(BYTES, 0);
+        byte[] bytes = new byte[2];
+        this.Read(bytes, 0, 2);
+        return System.BitConverter.ToUInt16(bytes, 0);
     }
 
     public UInt32 ReadUInt32()
     {
-        byte[] BYTES = new byte[4];
-        this.Read(BYTES, 0, 4);
-        return System.BitConverter.ToUInt32(BYTES, 0);
+        byte[] bytes = new byte[4];
+        this.Read(bytes, 0, 4);
+        return System.BitConverter.ToUInt32(bytes, 0);
     }
 
 
 	public int ReadInt()
 	{
-		byte[] BYTES = new byte[4];
-		this.Read(BYTES, 0, 4);
-		return System.BitConverter.ToInt32(BYTES, 0);
+		byte[] bytes = new byte[4];
+		this.Read(bytes, 0, 4);
+		return System.BitConverter.ToInt32(bytes, 0);
 	}
 
     public long ReadInt64()
     {
-        byte[] BYTES = new byte[8];
-        this.Read(BYTES, 0, 8);
-        return System.BitConverter.ToInt64(BYTES, 0);
+        byte[] bytes = new byte[8];
+        this.Read(bytes, 0, 8);
+        return System.BitConverter.ToInt64(bytes, 0);
     }
 
 	public int[] ReadIntArray()
@@ -314,9 +314,9 @@ public class XMemoryStream : MemoryStream
 
 	public float ReadFloat()
 	{
-		byte[] BYTES = new byte[4];
-		this.Read(BYTES, 0, 4);
-		return System.BitConverter.ToSingle(BYTES, 0);
+		byte[] bytes = new byte[4];
+		this.Read(bytes, 0, 4);
+		return System.BitConverter.ToSingle(bytes, 0);
 	}
 
 	public float[] ReadFloatArray()
@@ -334,26 +334,26 @@ public class XMemoryStream : MemoryStream
 
 	public double ReadDouble()
 	{
-		byte[] BYTES = new byte[8];
-		this.Read(BYTES, 0, 8);
-		return System.BitConverter.ToDouble(BYTES, 0);
+		byte[] bytes = new byte[8];
+		this.Read(bytes, 0, 8);
+		return System.BitConverter.ToDouble(bytes, 0);
 	}
 
 	public long ReadLong()
 	{
-        byte[] BYTES = new byte[8];
-        this.Read(BYTES, 0, 8);
-        return System.BitConverter.ToInt64(BYTES, 0);
+        byte[] bytes = new byte[8];
+        this.Read(bytes, 0, 8);
+        return System.BitConverter.ToInt64(bytes, 0);
     }
 
 
 
 	public string ReadString()
 	{
-		byte[] BYTES = new byte[4];
+		byte[] bytes = new byte[4];
 		
-		this.Read(BYTES, 0, 4);										   
-		int stringByteCount = System.BitConverter.ToInt32(BYTES, 0);
+		this.Read(bytes, 0, 4);										   
+		int stringByteCount = System.BitConverter.ToInt32(bytes, 0);
 		// Also rejects a negative count read from the stream.
 		EnsureRemaining(stringByteCount);
 		byte[] stringByteArray = new byte[stringByteCount];
