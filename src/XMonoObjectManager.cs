@@ -21,18 +21,18 @@ public class XMonoObjectManager : XSingleton<XMonoObjectManager>
         valid = false;
     }
 
-    public void Register(XMonoObject XMonoObject)
+    public void Register(XMonoObject monoObject)
     {
        CheckValid();
-       objectList.AddIfDoesNotContain(XMonoObject);
-       XMonoObject.UpdateValid(updateValid);
-       XMonoObject.TouchValid(touchValid);
+       objectList.AddIfDoesNotContain(monoObject);
+       monoObject.UpdateValid(updateValid);
+       monoObject.TouchValid(touchValid);
     }
 
-    public void Unregister(XMonoObject XMonoObject)
+    public void Unregister(XMonoObject monoObject)
     {
         CheckValid();
-        objectList.Remove(XMonoObject);
+        objectList.Remove(monoObject);
     }
 
     /// <summary>
@@ -42,9 +42,9 @@ public class XMonoObjectManager : XSingleton<XMonoObjectManager>
     public void UpdateValid(bool updateValid)
     {
         CheckValid();
-        foreach (XMonoObject XMonoObject in objectList)
+        foreach (XMonoObject monoObject in objectList)
         {
-            XMonoObject.UpdateValid(updateValid);
+            monoObject.UpdateValid(updateValid);
         }
 
         this.updateValid = updateValid;
@@ -59,9 +59,9 @@ public class XMonoObjectManager : XSingleton<XMonoObjectManager>
     public void TouchValid(bool touchValid)
     {
         CheckValid();
-        foreach (XMonoObject XMonoObject in objectList)
+        foreach (XMonoObject monoObject in objectList)
         {
-            XMonoObject.TouchValid(touchValid);
+            monoObject.TouchValid(touchValid);
         }
         
         this.touchValid = touchValid;
