@@ -86,14 +86,14 @@ public static class XPhysics2D
 	/// </summary>
 	public static Vector2 MovedPositionWithRatio( Vector3 position , float ratioWidth, float ratioHeight, float deltaTime  )
 	{
-		Vector2 temp = XVector2Extension.ToScreenCoordinatePosition(XVector3Extension.ToVector2(position));
+		Vector2 screenPosition = XVector2Extension.ToScreenCoordinatePosition(XVector3Extension.ToVector2(position));
 		
 		Vector2 screenSizeScreenCoordinate = XDeviceInfo.ScreenSizeScreenCoordinate();
 		
-		temp.x += screenSizeScreenCoordinate.x * ratioWidth * deltaTime;
-		temp.y += screenSizeScreenCoordinate.y * ratioHeight * deltaTime;
+		screenPosition.x += screenSizeScreenCoordinate.x * ratioWidth * deltaTime;
+		screenPosition.y += screenSizeScreenCoordinate.y * ratioHeight * deltaTime;
 		
-		return XVector2Extension.ToWorldCoordinatePosition(temp);
+		return XVector2Extension.ToWorldCoordinatePosition(screenPosition);
 	}
 
 	public static void RotateWithSLerp( Transform objectTransform, Vector3 targetPosition, float rotationSpeed, float deltaTime )

@@ -10,16 +10,16 @@ public class XPreBuildFileCopy
     /// <summary>
     /// 拷贝文件
     /// </summary>
-    /// <param name="sourceDirectoryPath">文件源路径</param>
+    /// <param name="sourceDirectoryInfoArray">文件源路径</param>
     /// <param name="destinationDirectoryPath">文件目标路径</param>
     /// <param name="extension">检查一级目录下符合该扩展名的文件</param>
-    public static void CopyFiles(CopyFolderPathInfo[] sourceDirectoryPath, string destinationDirectoryPath, string[] extension)
+    public static void CopyFiles(CopyFolderPathInfo[] sourceDirectoryInfoArray, string destinationDirectoryPath, string[] extension)
     {
         // Each folder entry is copied on its own into the same destination, so files with the same
         // relative path from later entries overwrite earlier ones.
-        for (int i = 0; i < sourceDirectoryPath.Length; i++)
+        for (int i = 0; i < sourceDirectoryInfoArray.Length; i++)
         {
-            CopyFiles(sourceDirectoryPath[i], destinationDirectoryPath, extension);
+            CopyFiles(sourceDirectoryInfoArray[i], destinationDirectoryPath, extension);
         }
     }
     /// <summary>
@@ -111,19 +111,19 @@ public class XPreBuildFileCopy
         for (int i = 0, length = files.Length; i < length; i++)
         {
             FileInfo curFileInfo = files[i];
-            bool b = false;
-            for (int j = 0, length2 = extension.Length; j < length2; j++)
+            bool extensionMatches = false;
+            for (int j = 0, extensionCount = extension.Length; j < extensionCount; j++)
             {
                 // Exact, case-sensitive match against FileInfo.Extension, so entries must include
                 // the leading dot, such as ".png". A ".meta" file is copied only if ".meta" is
                 // listed.
                 if (curFileInfo.Extension == extension[j])
                 {
-                    b = true;
+                    extensionMatches = true;
                     break;
                 }
             }
-            if (b)
+            if (extensionMatches)
             {
                 stringBuilderPath.Length = 0;
                 stringBuilderPath.Append(copyPath);
@@ -141,7 +141,7 @@ public class XPreBuildFileCopy
     /// <returns></returns>
     private static bool CheckFilesInDirectory(FileInfo[] fileList, string[] extensionList)
     {
-        bool b = false;
+        bool matchFound = false;
         for (int i = 0; i < fileList.Length; i++)
         {
             if (fileList[i].Name.LastIndexOf(".meta") != 0)
@@ -150,16 +150,16 @@ public class XPreBuildFileCopy
                 {
                     if (fileList[i].Name.LastIndexOf(extensionList[j]) == 0)
                     {
-                        b = true;
+                        matchFound = true;
                         break;
                     }
                 }
             }
-            if (b)
+            if (matchFound)
             {
                 break;
             }
         }
-        return b;
+        return matchFound;
     }
 }
