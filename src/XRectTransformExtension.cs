@@ -56,11 +56,11 @@ public static class XRectTransformExtension
     /// <summary>判断 添加此脚本对象 是否包含 参数确定的待检测目标RectTransform</summary>
     public static bool Contains(this RectTransform thisTransform, RectTransform testTransform)
     {
-        Rect rect0 = RectScreenCoordinate(thisTransform);
-        Rect rect = RectScreenCoordinate(testTransform);
+        Rect thisRect = RectScreenCoordinate(thisTransform);
+        Rect testRect = RectScreenCoordinate(testTransform);
         // Both rects are axis-aligned, so the left-bottom corner and the right and top edges
         // decide; an edge lying on this rect's edge is inside.
-        if (rect0.Contains(XRectExtension.LeftBottom(rect)) && rect.xMax <= rect0.xMax && rect.yMax <= rect0.yMax)
+        if (thisRect.Contains(XRectExtension.LeftBottom(testRect)) && testRect.xMax <= thisRect.xMax && testRect.yMax <= thisRect.yMax)
         { return true; }
         else { return false; }
     }

@@ -55,9 +55,9 @@ public class XScreenCoordinate2D
 	{
 		if(!PixelSizeInWorldValid)
 		{
-			Vector2 a = XVector2Extension.ToWorldCoordinatePosition (Vector2.one);
-			Vector2 b = XVector2Extension.ToWorldCoordinatePosition (Vector2.zero);
-			PixelSizeInWorldValue = a - b;
+			Vector2 onePixelWorld = XVector2Extension.ToWorldCoordinatePosition (Vector2.one);
+			Vector2 originWorld = XVector2Extension.ToWorldCoordinatePosition (Vector2.zero);
+			PixelSizeInWorldValue = onePixelWorld - originWorld;
 			PixelSizeInWorldValid = true;
 		}
 		return PixelSizeInWorldValue;
@@ -72,9 +72,9 @@ public class XScreenCoordinate2D
 		// WorldToScreenPoint puts the distance from the camera in z; the input z replaces it so
 		// the point keeps its own plane value.
 		float zPlane = positionWorld.z;
-		Vector3 worldCoordinate = camera.WorldToScreenPoint(positionWorld);
-		worldCoordinate.z = zPlane;
-		return worldCoordinate;
+		Vector3 positionScreen = camera.WorldToScreenPoint(positionWorld);
+		positionScreen.z = zPlane;
+		return positionScreen;
 	}
 
 	// position
@@ -97,8 +97,8 @@ public class XScreenCoordinate2D
 	{
 		XRect2D rectScreen;
 		rectScreen.leftBottom = WorldToScreenCoordinatePosition(rectWorld.leftBottom);
-		Vector2 rightTopWorld = WorldToScreenCoordinatePosition (rectWorld.RightTop());
-		rectScreen.size = rightTopWorld - rectScreen.leftBottom;
+		Vector2 rightTopScreen = WorldToScreenCoordinatePosition (rectWorld.RightTop());
+		rectScreen.size = rightTopScreen - rectScreen.leftBottom;
 		return rectScreen;
 	}
 

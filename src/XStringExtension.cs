@@ -69,8 +69,8 @@ public static class XStringExtension
 				// Strips at most one wrapper char from each end, and each end is checked
 				// separately, so an unmatched opening char is still removed.
 				if (wrapperExists && removeWrapperInSubString) {
-						for (int i2 = 0; i2<destList.Count; i2++) {
-								string str = destList [i2];
+						for (int j = 0; j<destList.Count; j++) {
+								string str = destList [j];
 								bool bChange = false;
 								if (str.Length > 0 && wrapperBeginList.Contains (str [0])) {
 										str = str.Remove (0, 1);
@@ -82,7 +82,7 @@ public static class XStringExtension
 								}
 				
 								if (bChange) {
-										destList [i2] = str;
+										destList [j] = str;
 								}
 						}
 				}

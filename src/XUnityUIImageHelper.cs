@@ -17,9 +17,9 @@ public static class XUnityUIImageHelper
     {
         // Shifts by the sprite's half extents, left and down, from the transform position.
         Vector3 positionWorldCoordinate = transformOfImageGameObject.position.ToVector2().ToWorldCoordinatePosition();
-        var imageValue = transformOfImageGameObject.GetComponent<UnityEngine.UI.Image>();
-        positionWorldCoordinate.x -= imageValue.sprite.bounds.extents.x;
-        positionWorldCoordinate.y -= imageValue.sprite.bounds.extents.y;
+        var image = transformOfImageGameObject.GetComponent<UnityEngine.UI.Image>();
+        positionWorldCoordinate.x -= image.sprite.bounds.extents.x;
+        positionWorldCoordinate.y -= image.sprite.bounds.extents.y;
         return positionWorldCoordinate;
     }
 }
