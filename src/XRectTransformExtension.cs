@@ -22,8 +22,7 @@ public static class XRectTransformExtension
         Vector3[] corners = new Vector3[4];//按顺序得到字对象的四个角的世界坐标（世界坐标等同于屏幕坐标）
         thisTransform.GetWorldCorners(corners);//0表示左下角，1表示左上角，2表示右上角，3表示右下角。
         // Rotation is ignored, as width and height come from opposite corners.
-        Rect rect = new Rect(corners[0].x, corners[0].y, corners[2].x - corners[0].x, corners[1].y - corners[0].y);//Rect第三四个参数表示宽高
-        return rect;
+        return new Rect(corners[0].x, corners[0].y, corners[2].x - corners[0].x, corners[1].y - corners[0].y);//Rect第三四个参数表示宽高
     }
 
     /// <summary>指定世界坐标位置 在指定RectTransform上所对应的本地坐标位置</summary>

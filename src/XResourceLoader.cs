@@ -7,16 +7,12 @@ public static class XResourceLoader
 {
     public static Sprite LoadSprite(string fullPath)
     {
-        Sprite resource = Resources.Load<Sprite>( fullPath );
-
-        return resource;
+        return Resources.Load<Sprite>( fullPath );
     }
 
     public static Sprite LoadSprite(string path, string fileName)
     {
-        Sprite resource = LoadSprite(path + "/" + fileName);
-        
-        return resource;
+        return LoadSprite(path + "/" + fileName);
     }
 
     public static string LoadText(string filePath)

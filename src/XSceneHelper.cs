@@ -20,9 +20,7 @@ public static class XSceneHelper
     public static T Scene<T>(string sceneTag)
     {
         GameObject sceneObject = GameObject.FindGameObjectWithTag(sceneTag);
-        T scene = sceneObject.GetComponent<T>();
-
-        return scene;
+        return sceneObject.GetComponent<T>();
     }
 
     public static GameObject SceneObject()
@@ -32,7 +30,6 @@ public static class XSceneHelper
     
     public static GameObject SceneObject(string sceneTag)
     {
-        GameObject sceneObject = GameObject.FindGameObjectWithTag(sceneTag);
-        return sceneObject;
+        return GameObject.FindGameObjectWithTag(sceneTag);
     }
 }

@@ -34,14 +34,12 @@ public static class XSpriteExtension
     
     public static float SizeWidth(this Sprite thisSprite)
     {
-        float spriteBoundSizeWidth = thisSprite.bounds.size.x;
-        return spriteBoundSizeWidth;
+        return thisSprite.bounds.size.x;
     }
     
     public static float SizeHeight(this Sprite thisSprite)
     {
-        float spriteBoundSizeHeight = thisSprite.bounds.size.y;
-        return spriteBoundSizeHeight;
+        return thisSprite.bounds.size.y;
     }
     
     /// <summary>

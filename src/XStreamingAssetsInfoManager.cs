@@ -69,9 +69,8 @@ public class XStreamingAssetsInfoManager : XSingletonMonoObject<XStreamingAssets
         assetInfoList = new List<XStreamingAssetsInfo> ();
 
         string filePath = Application.streamingAssetsPath + "/" + XStreamingAssetsWriter.StremaingAssetsInfoFileName;
-        XMemoryStream memoryStream = null;
         // LoadFileFromPath never returns null, so the check below always passes.
-        memoryStream = LoadFileFromPath(filePath);
+        XMemoryStream memoryStream = LoadFileFromPath(filePath);
 
         if (memoryStream != null)
         {
@@ -117,15 +116,11 @@ public class XStreamingAssetsInfoManager : XSingletonMonoObject<XStreamingAssets
 	
     public XMemoryStream LoadFile(string fileName)
     {
-        XMemoryStream memoryStream = null;
-
         XStreamingAssetsInfo info = GetInfo(fileName);
 
         string filePath = Application.streamingAssetsPath + "/" + info.relativePath;
 
-        memoryStream = LoadFileFromPath(filePath);
-
-        return memoryStream;
+        return LoadFileFromPath(filePath);
     }
 
     public List<string> FileNameListWithExtension(string extension)
