@@ -6,26 +6,26 @@ using UnityEngine;
 /// </summary>
 public class XNetworkState
 {
-    private  static AndroidJavaObject _currentActivity = null;
+    private  static AndroidJavaObject _networkReachable = null;
 
-    private static AndroidJavaObject CurrentActivity {
+    private static AndroidJavaObject NetworkReachable {
         get {
-            if (_currentActivity == null) {
+            if (_networkReachable == null) {
                 var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                 var activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
                 // The helper is built on first access and given the current Unity activity before
                 // any query is made on it.
-                _currentActivity = new AndroidJavaObject("com.obbenor.zapzombies.NetworkReachable");
-                _currentActivity.Call("Call", new object[] {activity});
+                _networkReachable = new AndroidJavaObject("com.obbenor.zapzombies.NetworkReachable");
+                _networkReachable.Call("Call", new object[] {activity});
             }
-            return _currentActivity;
+            return _networkReachable;
         }
     }
 
     private static bool IsConnected()
     {
-        return CurrentActivity.Call<bool>("IsConnected");
+        return NetworkReachable.Call<bool>("IsConnected");
     }
 
     public static bool IsNetworkConnected()
