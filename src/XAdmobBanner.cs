@@ -78,14 +78,13 @@ public class XAdmobBanner : XSingleton<XAdmobBanner> {
         // Width is 90% of the screen and height 12%. Both are then divided by dpi/160 to turn
         // pixels into density-independent units. Example: at 320 dpi, a 1080 px screen gives a 972
         // px wide banner, which is 486 units.
-        float scaleW = Screen.width * 0.9f;
-        float scaleH = Screen.dpi / 160;
+        float density = Screen.dpi / 160;
 
-        float bannerWidth = scaleW;
+        float bannerWidth = Screen.width * 0.9f;
         float bannerHeight = Screen.height * 0.12f;
 
-        float convertBannerWidth = bannerWidth / scaleH;
-        float convertBannerHeight = bannerHeight / scaleH;
+        float convertBannerWidth = bannerWidth / density;
+        float convertBannerHeight = bannerHeight / density;
 
         AdSize adBanner = new AdSize((int)convertBannerWidth, (int)convertBannerHeight);
         bannerView = new BannerView(bannerIdentifier, adBanner, AdPosition.Bottom);

@@ -143,8 +143,7 @@ public class XAdmobInterstitial : XSingleton<XAdmobInterstitial> {
     }
 
     private string SaveFilePath() {
-        string path = XFileManager.PersistentDataPath() + "/" + SaveFileName();
-        return path;
+        return XFileManager.PersistentDataPath() + "/" + SaveFileName();
     }
 
     private bool SaveFileExists() {
@@ -182,9 +181,9 @@ public class XAdmobInterstitial : XSingleton<XAdmobInterstitial> {
 
         XMemoryStream	memoryStream = XFileManager.LoadAsMemoryStream(SaveFilePath());
 
-        int		version = memoryStream.ReadInt();
+        int		savedVersion = memoryStream.ReadInt();
         // An unknown version leaves idleTime at its previous value.
-        switch(version) {
+        switch(savedVersion) {
             case 1: {
                 idleTime = memoryStream.ReadDouble();
             } break;

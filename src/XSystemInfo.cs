@@ -11,7 +11,7 @@ public class XSystemInfo
 		public static void ScreenSleepTime (bool screenOn, int time)
 		{
 				if (screenOn == true)
-						Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+						Screen.sleepTimeout = SleepTimeout.NeverSleep;
 				else if (screenOn == false)
 						Screen.sleepTimeout = time;
 		}
@@ -21,8 +21,7 @@ public class XSystemInfo
 				// Uses the folder above the data path; for a path ending in Project/Assets this
 				// gives Project.
 				string[] projectSplits = Application.dataPath.Split ('/');
-				string projectName = projectSplits [projectSplits.Length - 2];
-				return projectName;
+				return projectSplits [projectSplits.Length - 2];
 		}
 
 		public static string ClientVersion ()
