@@ -97,12 +97,12 @@ public class BlUISpriteStringPanel : MonoBehaviour
         _data = null;
         maxLength = 0;
 
-        foreach(GameObject _ in dataUnitList)
+        foreach(GameObject unit in dataUnitList)
         {
             // Detached first because Destroy takes effect at frame end, and a still-parented unit
             // would be seen by child lookups until then.
-            _.transform.SetParent(null);
-            Destroy(_);
+            unit.transform.SetParent(null);
+            Destroy(unit);
         }
 
         dataUnitList.Clear();
@@ -170,24 +170,24 @@ public class BlUISpriteStringPanel : MonoBehaviour
         // Grows the pool to the string length; units are never removed here, only hidden.
         while(dataUnitList.Count < maxLength)
         {
-            GameObject tmp = new GameObject();
+            GameObject unit = new GameObject();
 
             if(parentIsCanvas)
             {
-                Image image = tmp.AddComponent<Image>();
+                Image image = unit.AddComponent<Image>();
                 // Left-middle pivot so each Image's localPosition marks its left edge, matching
                 // the left-to-right layout.
-                tmp.GetComponent<RectTransform>().pivot = XVector2Helper.Create(0, 0.5f);
+                unit.GetComponent<RectTransform>().pivot = XVector2Helper.Create(0, 0.5f);
             }
             else
             {
-                SpriteRenderer sprite = tmp.AddComponent<SpriteRenderer>();
-                sprite.sortingLayerName = spriteSortingLayer;
-                sprite.sortingOrder = spriteSortingOrder;
+                SpriteRenderer spriteRenderer = unit.AddComponent<SpriteRenderer>();
+                spriteRenderer.sortingLayerName = spriteSortingLayer;
+                spriteRenderer.sortingOrder = spriteSortingOrder;
             }
 
-            dataUnitList.Add(tmp);
-            tmp.transform.SetParent(transform);
+            dataUnitList.Add(unit);
+            unit.transform.SetParent(transform);
         }
 
         // Units past the string length are hidden, and every unit is reset to unit scale and the
@@ -228,10 +228,10 @@ public class BlUISpriteStringPanel : MonoBehaviour
             }
             else
             {
-                SpriteRenderer sprite = dataUnitList[j].GetComponent<SpriteRenderer>();
-                sprite.sprite = GetSprite(_data[j]);
+                SpriteRenderer spriteRenderer = dataUnitList[j].GetComponent<SpriteRenderer>();
+                spriteRenderer.sprite = GetSprite(_data[j]);
 
-                sprite.color = color;
+                spriteRenderer.color = color;
             }
         }
 
@@ -280,9 +280,9 @@ public class BlUISpriteStringPanel : MonoBehaviour
 
         if(parentIsCanvas)
         {
-            foreach(GameObject _ in dataUnitList)
+            foreach(GameObject unit in dataUnitList)
             {
-                width += _.GetComponent<Image>().sprite.SizeWidthPixel();
+                width += unit.GetComponent<Image>().sprite.SizeWidthPixel();
             }
         }
         else
@@ -311,11 +311,11 @@ public class BlUISpriteStringPanel : MonoBehaviour
         float positionX = 0;
         float spacingInScreen = 0;
 
-        float x;
+        float spriteWidth;
         float horizonalSpacing;
 
         //最后一个数字的宽度
-        float lastX = 0;
+        float lastWidth = 0;
 
         if(_data == null)
         {
@@ -330,25 +330,25 @@ public class BlUISpriteStringPanel : MonoBehaviour
                 break;
             }
 
-            GameObject _ = dataUnitList[j];
+            GameObject unit = dataUnitList[j];
 
             if(parentIsCanvas)
             {
-                x = _.GetComponent<Image>().sprite.SizeWidthPixel();
+                spriteWidth = unit.GetComponent<Image>().sprite.SizeWidthPixel();
                 // On canvas the spacing is a fraction of each glyph's width; off canvas it is an
                 // absolute distance.
-                horizonalSpacing = intervalBetweenSprites.x * x;
+                horizonalSpacing = intervalBetweenSprites.x * spriteWidth;
             }
             else
             {
-                x = _.GetComponent<SpriteRenderer>().sprite.SizeWidth();
+                spriteWidth = unit.GetComponent<SpriteRenderer>().sprite.SizeWidth();
                 horizonalSpacing = intervalBetweenSprites.x;
             }
 
-            spacingInScreen += x;
+            spacingInScreen += spriteWidth;
             spacingInScreen += horizonalSpacing;
 
-            spriteWidthInScreen += x;
+            spriteWidthInScreen += spriteWidth;
             spriteWidthInScreen += horizonalSpacing;
 
         }
@@ -369,26 +369,26 @@ public class BlUISpriteStringPanel : MonoBehaviour
         }
 
         // All pooled units are placed, not just the visible ones.
-        foreach(GameObject _ in dataUnitList)
+        foreach(GameObject unit in dataUnitList)
         {
             if(parentIsCanvas)
             {
-                _.transform.localPosition = XVector2Helper.Create(positionX, _.transform.localPosition.y);
+                unit.transform.localPosition = XVector2Helper.Create(positionX, unit.transform.localPosition.y);
 
-                x = _.GetComponent<Image>().sprite.SizeWidthPixel();
-                horizonalSpacing = intervalBetweenSprites.x * x;
-                positionX += x + horizonalSpacing;
+                spriteWidth = unit.GetComponent<Image>().sprite.SizeWidthPixel();
+                horizonalSpacing = intervalBetweenSprites.x * spriteWidth;
+                positionX += spriteWidth + horizonalSpacing;
             }
             else
             {
-                x = _.GetComponent<SpriteRenderer>().sprite.SizeWidth();
+                spriteWidth = unit.GetComponent<SpriteRenderer>().sprite.SizeWidth();
                 // SpriteRenderer is centre-pivoted, so each centre is half the previous width plus
                 // half its own past the last centre: widths 2 and 4 with no spacing give centres 1
                 // and 4.
-                _.transform.localPosition = XVector2Helper.Create(positionX + (lastX / 2) + (x / 2), _.transform.localPosition.y);
+                unit.transform.localPosition = XVector2Helper.Create(positionX + (lastWidth / 2) + (spriteWidth / 2), unit.transform.localPosition.y);
                 horizonalSpacing = intervalBetweenSprites.x;
-                positionX += (lastX / 2) + (x / 2) + horizonalSpacing;
-                lastX = x;
+                positionX += (lastWidth / 2) + (spriteWidth / 2) + horizonalSpacing;
+                lastWidth = spriteWidth;
             }
         }
     }
