@@ -80,8 +80,8 @@ public class BlUINumberPanel : MonoBehaviour
         if(spriteArray == null || spriteArray.Length < 10)
             return;
 
-        int _number         = number;
-        int _digitIndex     = _number.Length();
+        int _remaining      = number;
+        int _digitIndex     = _remaining.Length();
         // Place value of the highest digit: for 1234 the length is 4, so the multiplier starts at
         // 1000.
         int _multiplier     = (int)(System.Math.Pow(10, _digitIndex - 1));
@@ -90,11 +90,11 @@ public class BlUINumberPanel : MonoBehaviour
         {
             SpriteRenderer _spriteRenderer  = NumberPanelUnit(_digitIndex);
             // Each pass peels off the top digit: 1234/1000 = 1, leaving 234 and multiplier 100.
-            int _numberAtDigitIndex         = _number / _multiplier;
+            int _numberAtDigitIndex         = _remaining / _multiplier;
 
             // A negative number gives a negative quotient here and would index outside the array.
             _spriteRenderer.sprite = spriteArray[_numberAtDigitIndex];
-            _number -= _numberAtDigitIndex * _multiplier;
+            _remaining -= _numberAtDigitIndex * _multiplier;
             _multiplier /= 10;
 
             _digitIndex--;
@@ -151,19 +151,19 @@ public class BlUINumberPanel : MonoBehaviour
     /// </summary>
     private void UpdateMaxDigitLength()
     {
-        foreach (Transform _transform in numberPanelUnitList)
+        foreach (Transform _unit in numberPanelUnitList)
         { 
             // DestroyObject defers removal to the end of the frame, so old units linger one frame.
-            DestroyObject(_transform.gameObject);
+            DestroyObject(_unit.gameObject);
         }
 
         numberPanelUnitList.Clear();
 
         for (int _i = 0; _i < maxLength; _i++)
         {
-            GameObject _gameObject = (GameObject)Instantiate(numberPanelUnitPrefab, transform.position, Quaternion.identity);
-            numberPanelUnitList.Add(_gameObject.transform);
-            _gameObject.transform.parent = transform;
+            GameObject _unit = (GameObject)Instantiate(numberPanelUnitPrefab, transform.position, Quaternion.identity);
+            numberPanelUnitList.Add(_unit.transform);
+            _unit.transform.parent = transform;
         }
     }
 

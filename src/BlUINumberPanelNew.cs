@@ -72,9 +72,9 @@ public class BlUINumberPanelNew : MonoBehaviour
         // below.
         while (numberPanelUnitList.Count < maxLength)
         {
-            GameObject _gameObject = (GameObject)Instantiate(numberPanelUnitPrefab, transform.position, Quaternion.identity);
-            numberPanelUnitList.Add(_gameObject.transform);
-            _gameObject.transform.parent = transform;
+            GameObject _unit = (GameObject)Instantiate(numberPanelUnitPrefab, transform.position, Quaternion.identity);
+            numberPanelUnitList.Add(_unit.transform);
+            _unit.transform.parent = transform;
         }
 
         // Resets scale and hides every unit so units beyond the current length stay invisible.
@@ -85,8 +85,8 @@ public class BlUINumberPanelNew : MonoBehaviour
             _spriteRenderer.enabled = false;
         }
 
-        int _number         = number;
-        int _digitIndex     = _number.Length();
+        int _remaining      = number;
+        int _digitIndex     = _remaining.Length();
         int _multiplier     = (int)(System.Math.Pow(10, _digitIndex - 1));
 
         while (_digitIndex > 0)
@@ -95,9 +95,9 @@ public class BlUINumberPanelNew : MonoBehaviour
             // Only units that hold a digit of the current number are shown again.
             _spriteRenderer.enabled             = true;
             
-            int _numberAtDigitIndex             = _number / _multiplier;
+            int _numberAtDigitIndex             = _remaining / _multiplier;
             _spriteRenderer.sprite              = spriteNumberArray[_numberAtDigitIndex];
-            _number                             -= _numberAtDigitIndex * _multiplier;
+            _remaining                          -= _numberAtDigitIndex * _multiplier;
             _multiplier                         /= 10;
 
             _digitIndex--;
