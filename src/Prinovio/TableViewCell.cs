@@ -29,9 +29,9 @@ namespace Prinovio
 			return range.from + range.count - 1;
 		}
 		
-		public static bool Contains(this UnityEngine.SocialPlatforms.Range range, Int32 num)
+		public static bool Contains(this UnityEngine.SocialPlatforms.Range range, Int32 value)
 		{
-			return num >= range.from && num < range.from + range.count;
+			return value >= range.from && value < range.from + range.count;
 		}
 	}
 }
