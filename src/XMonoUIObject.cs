@@ -18,6 +18,6 @@ public class XMonoUIObject : XMonoObject
         }
 
         this.rectTransform.anchoredPosition = XVector2Helper.Create(0f);
-        this.rectTransform.localScale = XVector3Helper.Create(1, 1, 1);
+        this.rectTransform.localScale = XVector3Helper.Create(1f);
     }
 }
